@@ -7,7 +7,6 @@ using TELVOVIO.Util;
 using TELVOVIO.BPOBack.BLL;
 using TELVOVIO.BPOBack.DML;
 using TELVOVIO.BPOCartao.BLL;
-using TELVOVIO.BPOCartao.DML.ModuloNovoCalculo;
 
 namespace TELVOVIO.BPOServ
 {

@@ -47,7 +47,7 @@ namespace TELVOVIO.BPOServ
             int nrLinha = 0;
             // Line numbers count every physical line, header and blank lines included, so stored
             // numbers match the file.
-            string strNomeArquivoFull = strDiretorioArquivos + "\\" + pArquivo.NomeArquivo;
+            string strNomeArquivoFull = Path.Combine(strDiretorioArquivos, pArquivo.NomeArquivo);
 
             try
             {

@@ -52,6 +52,14 @@ namespace TELVOVIO.BPOServ
             {
                 objArquivoCaptura = new LANTAVIACapturarArquivoEmpregadorFuncionarios();
             }
+            else if (pTipoArquivo == TiposBack.TipoArquivo.FIDC_Monetario)
+            {
+                objArquivoCaptura = new LANTAVIACapturarArquivoDockFIDCMonetario();
+            }
+            else if (pTipoArquivo == TiposBack.TipoArquivo.FIDC_Portador)
+            {
+                objArquivoCaptura = new LANTAVIACapturarArquivoDockFIDCPortador();
+            }
 
             return objArquivoCaptura;
         }
@@ -95,6 +103,14 @@ namespace TELVOVIO.BPOServ
             else if (pTipoArquivo == TiposBack.TipoArquivo.CadFuncionario)
             {
                 objArquivoProcessar = new LANTAVIAProcessarEmpregadorFuncionarios();
+            }
+            else if (pTipoArquivo == TiposBack.TipoArquivo.FIDC_Monetario)
+            {
+                objArquivoProcessar = new LANTAVIAProcessarArquivoDockFIDCMonetario();
+            }
+            else if (pTipoArquivo == TiposBack.TipoArquivo.FIDC_Portador)
+            {
+                objArquivoProcessar = new LANTAVIAProcessarArquivoDockFIDCPortador();
             }
 
             return objArquivoProcessar;

@@ -3,7 +3,6 @@ using TELVOVIO.BPOBack.BLL;
 using TELVOVIO.BPOBack.DML;
 using TELVOVIO.BPOCartao.BLL;
 using DML = TELVOVIO.BPOCartao.DML;
-using TELVOVIO.BPOCartao.DML.ModuloNovoCalculo;
 
 namespace TELVOVIO.BPOServ
 {

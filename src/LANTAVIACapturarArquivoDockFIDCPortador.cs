@@ -1,8 +1,7 @@
 using TELVOVIO.BPOBack.BLL;
 using TELVOVIO.BPOBack.DML;
-using TELVOVIO.BPOBack.DML.TiposBack;
+using static TELVOVIO.BPOBack.DML.TiposBack;
 using TELVOVIO.Dados;
-using TELVOVIO.Util.ExceptionsHandling;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -45,8 +44,7 @@ namespace TELVOVIO.BPOServ
 
             int lineCount = 0;
 
-            // Built with a literal backslash, so the path is Windows-only.
-            string nomeArquivo = dirOrigem + "\\" + pArquivo.NomeArquivo;
+            string nomeArquivo = Path.Combine(dirOrigem, pArquivo.NomeArquivo);
 
             try
             {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using TELVOVIO.Util;
 using TELVOVIO.Dados;
-using TELVOVIO.BPOBack.DML.TiposBack;
+using static TELVOVIO.BPOBack.DML.TiposBack;
 using TELVOVIO.BPOBack.BLL;
 using TELVOVIO.BPOConsig.BLL;
 using TELVOVIO.BPOConsig.DML;

@@ -1,7 +1,7 @@
 using System;
 using TELVOVIO.Util;
 using TELVOVIO.Dados;
-using TELVOVIO.BPOBack.DML.TiposBack;
+using static TELVOVIO.BPOBack.DML.TiposBack;
 using TELVOVIO.BPOBack.BLL;
 using TELVOVIO.BPOConsig.BLL;
 using TELVOVIO.BPOConsig.DML;

@@ -1,11 +1,10 @@
 using TELVOVIO.BPOBack.BLL;
 using TELVOVIO.BPOBack.DML;
-using TELVOVIO.BPOBack.DML.TiposBack;
+using static TELVOVIO.BPOBack.DML.TiposBack;
 using TELVOVIO.Dados;
 using Newtonsoft.Json;
 using System;
 using System.Configuration;
-using System.Data.SqlClient;
 using System.IO;
 
 namespace TELVOVIO.BPOServ

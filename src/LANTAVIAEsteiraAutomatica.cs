@@ -2,7 +2,7 @@ using System;
 using System.Data;
 
 using TELVOVIO.Dados;
-using TELVOVIO.BPOBack.DML.TiposBack;
+using static TELVOVIO.BPOBack.DML.TiposBack;
 using TELVOVIO.BPOBack.BLL;
 
 using TELVOVIO.BPOConsig.DML;

@@ -1,6 +1,6 @@
 using System;
 using TELVOVIO.Dados;
-using TELVOVIO.BPOBack.DML.TiposBack;
+using static TELVOVIO.BPOBack.DML.TiposBack;
 using TELVOVIO.BPOBack.BLL;
 using TELVOVIO.BPOConsig.DML;
 using TELVOVIO.BPOConsig.BLL;

@@ -3,7 +3,6 @@ using TELVOVIO.BPOBack.BLL;
 using TELVOVIO.BPOBack.DML;
 using TELVOVIO.BPOCartao.BLL;
 using TELVOVIO.BPOCartao.DML;
-using TELVOVIO.BPOCartao.DML.ModuloNovoCalculo;
 using TELVOVIO.BPOConsig.BLL;
 using TELVOVIO.BPOContabil.BLL;
 using TELVOVIO.BPOContabil.DML;

@@ -75,7 +75,7 @@ namespace TELVOVIO.BPOServ
                 // Parcelas em aberto para o contrato no bpo
                 if (objParcelas != null && objParcelas.Count > 0)
                 {
-                    CalcOper objCalcOper = new CalcOper();
+                    Calc.CalcOper objCalcOper = new Calc.CalcOper();
                     FormaDaExecucaoDoCalculo objFormaDeExecucaoDoCalculo = new FormaDaExecucaoDoCalculo();
                     Operacao objOperacao = objBoOperacao.ConsultarOperacaoDadosBasicos(objParcelaArquivo.NumeroOperacao);
 
@@ -174,9 +174,9 @@ namespace TELVOVIO.BPOServ
 
                         objCalcOper.TxJurosAP = Matemati.L_Fin(dblIRR, Matemati.TpRetFin.F_L_Fin, TpJrSC.F_Simples, Matemati.TpRetFin.F_L_Fin, (1d / 12d));
 
-                        CalcOper.L_ClcPrJr(objFormaDeExecucaoDoCalculo, objCalcOper, new Price());
+                        Calc.CalcOper.L_ClcPrJr(objFormaDeExecucaoDoCalculo, objCalcOper, new Price());
                         objCalcOper.L_ClcTxCET(objCalcOper, ClBaseClcJr.F_360EU);
-                        CalcOper.L_ClcTxNominal(objCalcOper);
+                        Calc.CalcOper.L_ClcTxNominal(objCalcOper);
 
                         for (int i = 0; i < objParcelas.Count; i++)
                         {

@@ -1,6 +1,6 @@
 using System;
 using TELVOVIO.BPOBack.DML;
-using TELVOVIO.BPOBack.DML.TiposBack;
+using static TELVOVIO.BPOBack.DML.TiposBack;
 using TELVOVIO.BPOBack.BLL;
 using TELVOVIO.BPOServ;
 using TELVOVIO.Util;

@@ -3,7 +3,7 @@ using TELVOVIO.BPOBack.DML;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
+using Microsoft.Data.Sqlite;
 
 namespace TELVOVIO.BPOServ
 {
@@ -45,7 +45,7 @@ namespace TELVOVIO.BPOServ
                 {
                     try
                     {
-                        // Only SqlException is caught; any other exception from this insert ends
+                        // Only SqliteException is caught; any other exception from this insert ends
                         // the whole file.
                         boDock.IncluirLinhaDockMonetario(
                                                          pArquivo.IdArquivo,
@@ -75,11 +75,11 @@ namespace TELVOVIO.BPOServ
                                                          fidcMonetario.carencia_dias,
                                                          fidcMonetario.nome_estabelecimento);
                     }
-                    catch (SqlException ex)
+                    catch (SqliteException ex)
                     {
-                        // 2627 and 2601 are the SQL Server primary-key and unique-index
+                        // 1555 and 2067 are the SQLite primary-key and unique-constraint
                         // violations, reported as an already-captured numero_controle.
-                        if (ex.Number == 2627 || ex.Number == 2601)
+                        if (ex.SqliteExtendedErrorCode == 1555 || ex.SqliteExtendedErrorCode == 2067)
                         {
                             boArquivos.FinalizarProcessamentoLinha(pArquivo.IdArquivo,
                                                                     lArquivo.NrLinha,

@@ -1,6 +1,5 @@
 using TELVOVIO.BPOBack.BLL;
 using TELVOVIO.BPOBack.DML;
-using TELVOVIO.Util.ExceptionsHandling;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

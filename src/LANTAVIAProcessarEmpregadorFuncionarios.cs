@@ -3,7 +3,7 @@ using System;
 using TELVOVIO.BPOBack.BLL;
 using TELVOVIO.BPOConsig.DML;
 using TELVOVIO.BPOConsig.BLL;
-using TELVOVIO.BPOBack.DML.TiposBack;
+using static TELVOVIO.BPOBack.DML.TiposBack;
 using TELVOVIO.Util;
 
 namespace TELVOVIO.BPOServ

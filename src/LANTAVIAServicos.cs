@@ -93,6 +93,10 @@ namespace TELVOVIO.BPOServ
             {
                 objServico = new TELVOVIO.BPOServ.Contabil.ContabilRemessa_3040();
             }
+            else if (pTipoServico == TiposBack.TipoServico.CAPTURAR_ARQUIVO_AGUARDANDO)
+            {
+                objServico = new LANTAVIADockFIDCMonitorarDiretorio();
+            }
 
             return objServico;
         }

@@ -2,7 +2,7 @@ using TELVOVIO.BPOBack.BLL;
 using TELVOVIO.BPOBack.DML;
 using TELVOVIO.BPOCartao.BLL;
 using TELVOVIO.BPOCartao.DML;
-using TELVOVIO.BPOCartao.DML.TiposCartao;
+using static TELVOVIO.BPOCartao.DML.TiposCartao;
 using TELVOVIO.Util;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

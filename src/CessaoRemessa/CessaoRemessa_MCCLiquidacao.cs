@@ -6,7 +6,7 @@ using System.Net.Http;
 using System.Text;
 using TELVOVIO.BPOBack.BLL;
 using TELVOVIO.BPOBack.DML;
-using TELVOVIO.BPOBack.DML.TiposBack;
+using static TELVOVIO.BPOBack.DML.TiposBack;
 using TELVOVIO.BPOCartao.BLL;
 using TELVOVIO.BPOCartao.DML;
 using TELVOVIO.Util;

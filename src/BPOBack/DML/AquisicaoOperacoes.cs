@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace TELVOVIO.BPOBack.DML
+{
+    /// <summary>
+    /// Operações de um lote de aquisição.
+    /// </summary>
+    public class AquisicaoOperacoes : List<AquisicaoOperacao>
+    {
+    }
+}

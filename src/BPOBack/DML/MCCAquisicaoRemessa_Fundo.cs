@@ -1,0 +1,15 @@
+namespace TELVOVIO.BPOBack.DML
+{
+    /// <summary>
+    /// Fundo cessionário.
+    /// </summary>
+    public class MCCAquisicaoRemessa_Fundo
+    {
+        #region Propriedades
+
+        public string Nome { get; set; }
+        public string CNPJ { get; set; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,17 @@
+namespace TELVOVIO.BPOBack.DML
+{
+    /// <summary>
+    /// Corpo JSON do envio de um arquivo à API MCC.
+    /// </summary>
+    public class MCCRemessaAquisicao
+    {
+        #region Propriedades
+
+        public string handshake { get; set; }
+        public string tipo { get; set; }
+        public string arquivo { get; set; }
+        public string hash { get; set; }
+
+        #endregion
+    }
+}

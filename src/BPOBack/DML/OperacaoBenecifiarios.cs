@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace TELVOVIO.BPOBack.DML
+{
+    /// <summary>
+    /// Beneficiários de uma operação.
+    /// </summary>
+    public class OperacaoBenecifiarios : List<OperacaoBeneficiario>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace TELVOVIO.BPOCartao.DML
+{
+    /// <summary>
+    /// Clientes do cartão.
+    /// </summary>
+    public class Clientes : List<Cliente>
+    {
+    }
+}

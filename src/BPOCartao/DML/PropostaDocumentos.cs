@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace TELVOVIO.BPOCartao.DML
+{
+    /// <summary>
+    /// Documentos de uma proposta.
+    /// </summary>
+    public class PropostaDocumentos : List<PropostaDocumento>
+    {
+    }
+}

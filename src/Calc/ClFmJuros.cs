@@ -1,0 +1,10 @@
+namespace TELVOVIO.Calc
+{
+    /// <summary>
+    /// Forma de aplicação dos juros.
+    /// </summary>
+    public enum ClFmJuros
+    {
+        F_Exponenc
+    }
+}

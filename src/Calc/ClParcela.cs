@@ -1,0 +1,10 @@
+namespace TELVOVIO.Calc
+{
+    /// <summary>
+    /// Forma de cálculo das parcelas.
+    /// </summary>
+    public enum ClParcela
+    {
+        F_DFIXAS
+    }
+}

@@ -1,0 +1,10 @@
+namespace TELVOVIO.Calc
+{
+    /// <summary>
+    /// Periodicidade da taxa de juros.
+    /// </summary>
+    public enum ClPerJr
+    {
+        F_Mensal
+    }
+}

@@ -1,0 +1,10 @@
+namespace TELVOVIO.Calc
+{
+    /// <summary>
+    /// Valor meta do cálculo.
+    /// </summary>
+    public enum ClVlrMeta
+    {
+        F_F
+    }
+}

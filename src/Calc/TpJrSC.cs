@@ -1,0 +1,10 @@
+namespace TELVOVIO.Calc
+{
+    /// <summary>
+    /// Regime de juros.
+    /// </summary>
+    public enum TpJrSC
+    {
+        F_Simples
+    }
+}

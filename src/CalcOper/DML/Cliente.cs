@@ -1,0 +1,9 @@
+namespace TELVOVIO.CalcOper.DML
+{
+    /// <summary>
+    /// Cliente da operação.
+    /// </summary>
+    public class Cliente
+    {
+    }
+}

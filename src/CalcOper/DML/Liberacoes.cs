@@ -1,0 +1,9 @@
+namespace TELVOVIO.CalcOper.DML
+{
+    /// <summary>
+    /// Liberações da operação.
+    /// </summary>
+    public class Liberacoes
+    {
+    }
+}

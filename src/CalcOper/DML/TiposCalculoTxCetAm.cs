@@ -1,0 +1,10 @@
+namespace TELVOVIO.CalcOper.DML
+{
+    /// <summary>
+    /// Forma de cálculo da taxa CET mensal.
+    /// </summary>
+    public enum TiposCalculoTxCetAm
+    {
+        CETPadrao
+    }
+}

@@ -1,0 +1,10 @@
+namespace TELVOVIO.CalcOper.DML
+{
+    /// <summary>
+    /// Tratamento da mora do produto.
+    /// </summary>
+    public enum TiposMoraProduto
+    {
+        SalvarMoraRebate
+    }
+}

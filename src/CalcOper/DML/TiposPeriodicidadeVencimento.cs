@@ -1,0 +1,10 @@
+namespace TELVOVIO.CalcOper.DML
+{
+    /// <summary>
+    /// Periodicidade dos vencimentos.
+    /// </summary>
+    public enum TiposPeriodicidadeVencimento
+    {
+        Mensal
+    }
+}
