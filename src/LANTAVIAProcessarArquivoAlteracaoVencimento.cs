@@ -155,12 +155,11 @@ namespace TELVOVIO.BPOServ
                             objParcelas[i].DataDeVencimento = objCalcOper.VtDtVcto[i];
                         }
 
-                        // Uses index i of the file's instalment list, not the contract's, so the
-                        // first-due date comes from the first line of the file.
+                        // The first-due date is the new date of the line being processed.
                         if (i == 0)
                         {
                             // DtVcto da parcela em aberto vem do arquivo
-                            objCalcOper.Dt1Vcto = objParcelasArquivo[i].DataDeVencimento;
+                            objCalcOper.Dt1Vcto = objParcelaArquivo.DataDeVencimento;
                         }
                     }
 

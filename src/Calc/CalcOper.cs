@@ -55,7 +55,23 @@ namespace TELVOVIO.Calc
         /// </summary>
         public static void L_ClcPrJr(FormaDaExecucaoDoCalculo pForma, CalcOper pCalcOper, Price pPrice)
         {
-            throw new NotImplementedException("Due-date change files (AlteracaoVencimento) and the TELVOVIO.Calc library");
+            // Juros compostos da taxa mensal sobre os dias corridos desde o vencimento anterior (mês de 30 dias).
+            double vSaldo = pCalcOper.VlrOpcz;
+            DateTime dtAnterior = pCalcOper.DtBase;
+            pCalcOper.VtVlrJurParc = new double[pCalcOper.VtVlrParc.Length];
+            for (int i = 0; i < pCalcOper.VtVlrParc.Length; i++)
+            {
+                double vDias = (pCalcOper.VtDtVcto[i].Date - dtAnterior.Date).TotalDays;
+                double vJuros = Math.Round(vSaldo * (Math.Pow(1d + pCalcOper.TxJurosAP / 100d, vDias / 30d) - 1d), 2, MidpointRounding.AwayFromZero);
+                pCalcOper.VtVlrJurParc[i] = vJuros;
+                pCalcOper.VtVlrPrincParc[i] = Math.Round(pCalcOper.VtVlrParc[i] - vJuros, 2, MidpointRounding.AwayFromZero);
+                vSaldo -= pCalcOper.VtVlrPrincParc[i];
+                dtAnterior = pCalcOper.VtDtVcto[i];
+                if (i == 0 || pCalcOper.VtDtVcto[i] > pCalcOper.DtUVcto)
+                {
+                    pCalcOper.DtUVcto = pCalcOper.VtDtVcto[i];
+                }
+            }
         }
 
         /// <summary>
@@ -63,7 +79,8 @@ namespace TELVOVIO.Calc
         /// </summary>
         public void L_ClcTxCET(CalcOper pCalcOper, ClBaseClcJr pBase)
         {
-            throw new NotImplementedException("Due-date change files (AlteracaoVencimento) and the TELVOVIO.Calc library");
+            double vTaxaAnual = CalcIRR.L_Irr(TpJrSC.F_Simples, ClFmJuros.F_Exponenc, pCalcOper.VlrLiq, pCalcOper.DtBase, pCalcOper.VtVlrParc, pCalcOper.VtDtVcto, 0, 360, CalcIRR.ClDUDC.CorridoUtil, string.Empty);
+            pCalcOper.TxJurosCET = Matemati.L_Fin(vTaxaAnual, Matemati.TpRetFin.F_L_Fin, TpJrSC.F_Simples, Matemati.TpRetFin.F_L_Fin, 1d / 12d);
         }
 
         /// <summary>
@@ -71,7 +88,7 @@ namespace TELVOVIO.Calc
         /// </summary>
         public static void L_ClcTxNominal(CalcOper pCalcOper)
         {
-            throw new NotImplementedException("Due-date change files (AlteracaoVencimento) and the TELVOVIO.Calc library");
+            pCalcOper.TxJurosNominal = pCalcOper.TxJurosAP * 12d;
         }
 
         #endregion

@@ -22,7 +22,7 @@ namespace TELVOVIO.Calc
         /// </summary>
         public static double L_Fin(double pTaxa, TpRetFin pDe, TpJrSC pTpJuros, TpRetFin pPara, double pPeriodo)
         {
-            throw new NotImplementedException("Due-date change files (AlteracaoVencimento) and the TELVOVIO.Calc library");
+            return (Math.Pow(1d + pTaxa / 100d, pPeriodo) - 1d) * 100d;
         }
 
         #endregion

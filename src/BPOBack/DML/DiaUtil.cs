@@ -1,4 +1,5 @@
 using System;
+using TELVOVIO.Dados;
 
 namespace TELVOVIO.BPOBack.DML
 {
@@ -14,7 +15,13 @@ namespace TELVOVIO.BPOBack.DML
         /// </summary>
         public static DateTime ProximoDiaUtil(DateTime pData)
         {
-            throw new NotImplementedException("Due-date change files (AlteracaoVencimento) and the TELVOVIO.Calc library");
+            DateTime dtData = pData;
+            while (dtData.DayOfWeek == DayOfWeek.Saturday || dtData.DayOfWeek == DayOfWeek.Sunday
+                || AcessoDados.ConsultarEscalar("SELECT 1 FROM FERIADO WHERE FEDATA = @p0", dtData.Date) != null)
+            {
+                dtData = dtData.AddDays(1);
+            }
+            return dtData;
         }
 
         #endregion
