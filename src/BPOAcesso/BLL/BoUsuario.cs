@@ -1,4 +1,5 @@
 using System;
+using TELVOVIO.Dados;
 using TELVOVIO.BPOAcesso.DML;
 
 namespace TELVOVIO.BPOAcesso.BLL
@@ -28,7 +29,12 @@ namespace TELVOVIO.BPOAcesso.BLL
         /// <summary>Usuário do produto pelo login.</summary>
         public Usuario ConsultarUsuario_Login(string pLogin)
         {
-            throw new NotImplementedException("Acquisition booking (AquisicaoEfetivarLancamentos) and the CalcOper pricing");
+            object objCodigo = AcessoDados.ConsultarEscalar("SELECT USCODUSU FROM USUARIO WHERE USLOGIN = @p0", pLogin);
+            if (objCodigo == null)
+            {
+                throw new Exception(string.Format("Usuário {0} não cadastrado!", pLogin));
+            }
+            return new Usuario { CodigoUsuario = Convert.ToInt32(objCodigo) };
         }
 
         #endregion
