@@ -203,7 +203,7 @@ namespace TELVOVIO.BPOServ
             _linha.Append(string.Empty.PadLeft(10, ' '));
             _linha.Append("1");
             _linha.Append(DateTime.Now.Date.ToString("ddMMyyyy"));
-            _linha.Append(DateTime.Now.Date.ToString("HHmmss"));
+            _linha.Append(DateTime.Now.ToString("HHmmss"));
             // Same number as [SEQ] in the file name and the NRSEQ saved afterwards.
             _linha.Append(Convert.ToString(pParametros.NumeroSequencial + 1).PadLeft(6, '0'));
             _linha.Append("060");
@@ -277,7 +277,7 @@ namespace TELVOVIO.BPOServ
             _linha.Append(Caracter.F_PadLeft(Convert.ToString(item["PBNRCC"]), 12, '0'));
             _linha.Append(Caracter.F_PadLeft(Convert.ToString(item["PBDVCC"]), 1, 'X'));
             _linha.Append(String.Empty.PadLeft(1, ' '));
-            _linha.Append(Caracter.F_PadLeft(Convert.ToString(item["PBNOMEBNF"]), 30, ' '));
+            _linha.Append(Caracter.F_PadRight(Convert.ToString(item["PBNOMEBNF"]), 30, ' '));
             // Only digits are kept and then padded with spaces on the right to 20 positions.
             _linha.Append(Caracter.OnlyNr(Convert.ToString(item["PBCGC"])).PadRight(20, ' '));
 

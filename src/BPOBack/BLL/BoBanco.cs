@@ -1,5 +1,7 @@
 using System;
+using System.Data;
 using TELVOVIO.BPOBack.DML;
+using TELVOVIO.Dados;
 
 namespace TELVOVIO.BPOBack.BLL
 {
@@ -11,11 +13,21 @@ namespace TELVOVIO.BPOBack.BLL
         #region Metodos
 
         /// <summary>
-        /// Todos os bancos cadastrados.
+        /// Todos os bancos cadastrados, em ordem de código.
         /// </summary>
         public Bancos ObterListaBancos()
         {
-            throw new NotImplementedException("CNAB Santander remittance and return; the pipeline web services (Esteira) and the pipeline jobs");
+            DataSet dsBancos = AcessoDados.ConsultarDataSet("SELECT BCNOMEBANCO, BCCNPJ FROM BANCO ORDER BY BCCODBANCO");
+
+            Bancos objBancos = new Bancos();
+            foreach (DataRow drBanco in dsBancos.Tables[0].Rows)
+            {
+                Banco objBanco = new Banco();
+                objBanco.NomeBanco = Convert.ToString(drBanco["BCNOMEBANCO"]);
+                objBanco.CNPJ = Convert.ToString(drBanco["BCCNPJ"]);
+                objBancos.Add(objBanco);
+            }
+            return objBancos;
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using TELVOVIO.Dados;
 
 namespace TELVOVIO.BPOCartao.BLL
 {
@@ -13,7 +14,7 @@ namespace TELVOVIO.BPOCartao.BLL
         /// <summary>Propostas paradas na esteira, com a ação pendente e o usuário da esteira (colunas PRNRPROP, AEACAO, AEUSUEST).</summary>
         public DataSet ConsultarPropostasParadasEsteiras()
         {
-            throw new NotImplementedException("CNAB Santander remittance and return; the pipeline web services (Esteira) and the pipeline jobs");
+            return AcessoDados.ConsultarDataSet(TELVOVIO.BPOConsig.BLL.BoParametrosEsteira.SqlPropostasParadas, 2, DateTime.Now);
         }
 
         #endregion

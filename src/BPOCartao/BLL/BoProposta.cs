@@ -1,5 +1,6 @@
 using System;
 using TELVOVIO.BPOCartao.DML;
+using TELVOVIO.Dados;
 
 namespace TELVOVIO.BPOCartao.BLL
 {
@@ -13,31 +14,68 @@ namespace TELVOVIO.BPOCartao.BLL
         /// <summary>Registra a liberação (pagamento) da proposta pela remessa do serviço.</summary>
         public void IncluirPropostaLiberacao(int pIdServico, int pNumeroProposta, int pSequencia, string pLoginUsuario, double pValor, TiposCartao.StatusProcessamento pStatus)
         {
-            throw new NotImplementedException("CNAB Santander remittance and return; the pipeline web services (Esteira) and the pipeline jobs");
+            AcessoDados.ExecutarComando(
+                "INSERT INTO PROPOSTA_LIBERACAO (PLIDSERV, PRNRPROP, PLNRLIB, PLLOGIN, PLVLRLIB, PLSTATUS, PLDTINC) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)",
+                pIdServico, pNumeroProposta, pSequencia, pLoginUsuario, pValor, (int)pStatus, DateTime.Now);
         }
 
-        /// <summary>Aprova a proposta na esteira.</summary>
+        /// <summary>Aprova a proposta na esteira: passa a enviada para pagamento (situação 'E').</summary>
         public void AprovarPropostaEsteira(int pNumeroProposta, int pCodigoUsuario)
         {
-            throw new NotImplementedException("CNAB Santander remittance and return; the pipeline web services (Esteira) and the pipeline jobs");
+            AcessoDados.ExecutarComando(
+                "UPDATE PROPOSTA SET PRSITUACAO = 'E', PRDTSIT = @p0, PRCODUSU = @p1 WHERE PRNRPROP = @p2 AND PRCODBKO = 2",
+                DateTime.Now, pCodigoUsuario, pNumeroProposta);
         }
 
         /// <summary>Grava uma observação na proposta, com o indicador que o chamador passa.</summary>
         public void IncluirObservacaoProposta(int pNumeroProposta, string pObservacao, int pCodigoUsuario, bool pIndicador)
         {
-            throw new NotImplementedException("CNAB Santander remittance and return; the pipeline web services (Esteira) and the pipeline jobs");
+            AcessoDados.ExecutarComando(
+                "INSERT INTO PROPOSTA_OBSERVACAO (PRNRPROP, POTEXTO, POCODUSU, POALERTA, PODTINC) VALUES (@p0, @p1, @p2, @p3, @p4)",
+                pNumeroProposta, pObservacao, pCodigoUsuario, pIndicador ? 1 : 0, DateTime.Now);
         }
 
         /// <summary>Proposta pelo número do contrato; null quando não existe.</summary>
         public Proposta ConsultarPropostaContrato(string pNumeroContrato)
         {
-            throw new NotImplementedException("CNAB Santander remittance and return; the pipeline web services (Esteira) and the pipeline jobs");
+            object objNumeroProposta = AcessoDados.ConsultarEscalar(
+                "SELECT PRNRPROP FROM PROPOSTA WHERE PRCODBKO = 2 AND PRNROPER = @p0", pNumeroContrato);
+
+            if (objNumeroProposta == null)
+            {
+                return null;
+            }
+
+            Proposta objProposta = new Proposta();
+            objProposta.NumeroProposta = Convert.ToInt32(objNumeroProposta);
+            return objProposta;
         }
 
-        /// <summary>Atualiza a liberação da proposta com o retorno do banco.</summary>
+        /// <summary>
+        /// Atualiza a liberação da proposta com o retorno do banco, e a situação da proposta:
+        /// paga ('L') quando válida, não paga ('N') quando com erro.
+        /// </summary>
         public void PropostaLiberacaoAtualizar(int pIdServicoRemessa, int pNumeroProposta, TiposCartao.StatusProcessamento pStatus, DateTime pDataPagamento, double pValorPago, string pCodigosRetorno, string pMensagem)
         {
-            throw new NotImplementedException("CNAB Santander remittance and return; the pipeline web services (Esteira) and the pipeline jobs");
+            using (AcessoDados objDados = new AcessoDados())
+            {
+                objDados.IniciarTransacao();
+
+                int intLinhas = objDados.Executar(
+                    "UPDATE PROPOSTA_LIBERACAO SET PLSTATUS = @p0, PLDTPAGTO = @p1, PLVLRPAGO = @p2, PLCODRET = @p3, PLMSG = @p4, PLDTATU = @p5 " +
+                    "WHERE PLIDSERV = @p6 AND PRNRPROP = @p7",
+                    (int)pStatus, pDataPagamento, pValorPago, pCodigosRetorno, pMensagem, DateTime.Now, pIdServicoRemessa, pNumeroProposta);
+
+                if (intLinhas == 0)
+                {
+                    throw new Exception(string.Format("Proposta {0} não consta da remessa do serviço {1}!", pNumeroProposta, pIdServicoRemessa));
+                }
+
+                objDados.Executar("UPDATE PROPOSTA SET PRSITUACAO = @p0, PRDTSIT = @p1 WHERE PRNRPROP = @p2",
+                    pStatus == TiposCartao.StatusProcessamento.Valido ? "L" : "N", DateTime.Now, pNumeroProposta);
+
+                objDados.Confirmar();
+            }
         }
 
         /// <summary>Documentos da proposta do tipo pedido.</summary>

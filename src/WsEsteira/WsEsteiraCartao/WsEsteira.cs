@@ -23,7 +23,7 @@ namespace TELVOVIO.BPOServ.WsEsteiraCartao
         /// </summary>
         public ResponseEsteira AcionarEsteira(string pUsuario, string pSenha, int pNumeroProposta, string pObservacao, TipoAcaoEsteira pTipoAcao)
         {
-            throw new NotImplementedException("CNAB Santander remittance and return; the pipeline web services (Esteira) and the pipeline jobs");
+            return Acionar("AcionarEsteira", pUsuario, pSenha, pNumeroProposta, pObservacao, pTipoAcao);
         }
 
         /// <summary>
@@ -31,7 +31,17 @@ namespace TELVOVIO.BPOServ.WsEsteiraCartao
         /// </summary>
         public ResponseEsteira AcionarEsteiraFalso(string pUsuario, string pSenha, int pNumeroProposta, string pObservacao, TipoAcaoEsteira pTipoAcao)
         {
-            throw new NotImplementedException("CNAB Santander remittance and return; the pipeline web services (Esteira) and the pipeline jobs");
+            return Acionar("AcionarEsteiraFalso", pUsuario, pSenha, pNumeroProposta, pObservacao, pTipoAcao);
+        }
+
+        private ResponseEsteira Acionar(string pOperacao, string pUsuario, string pSenha, int pNumeroProposta, string pObservacao, TipoAcaoEsteira pTipoAcao)
+        {
+            string strMensagemErro;
+            ResponseEsteira objResposta = new ResponseEsteira();
+            objResposta.StatusProcessamento = new StatusProcessamento();
+            objResposta.StatusProcessamento.Status = SoapEsteira.Chamar(Url, pOperacao, pUsuario, pSenha, pNumeroProposta, pObservacao, pTipoAcao.ToString(), out strMensagemErro);
+            objResposta.StatusProcessamento.MensagemErro = strMensagemErro;
+            return objResposta;
         }
 
         #endregion

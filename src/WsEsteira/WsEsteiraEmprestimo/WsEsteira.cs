@@ -23,7 +23,12 @@ namespace TELVOVIO.BPOServ.WsEsteiraEmprestimo
         /// </summary>
         public ResponseEsteira AcionarEsteira(string pUsuario, string pSenha, int pNumeroProposta, string pObservacao, TipoAcaoEsteira pTipoAcao)
         {
-            throw new NotImplementedException("CNAB Santander remittance and return; the pipeline web services (Esteira) and the pipeline jobs");
+            string strMensagemErro;
+            ResponseEsteira objResposta = new ResponseEsteira();
+            objResposta.StatusProcessamento = new StatusProcessamento();
+            objResposta.StatusProcessamento.Status = SoapEsteira.Chamar(Url, "AcionarEsteira", pUsuario, pSenha, pNumeroProposta, pObservacao, pTipoAcao.ToString(), out strMensagemErro);
+            objResposta.StatusProcessamento.MensagemErro = strMensagemErro;
+            return objResposta;
         }
 
         #endregion
