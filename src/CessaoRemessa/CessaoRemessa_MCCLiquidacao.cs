@@ -249,7 +249,7 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
                 int intIDAPI = 0;
                 // The request is logged before sending, so a timeout or connection error leaves a
                 // request with no logged response.
-                intIDAPI = objBoBancoMaxima.IncluirRequisicaoBancoMaxima(pNumeroProposta, pLoginUsuario, pMetodo, "Remessa Liquidação Vortx");
+                intIDAPI = objBoBancoMaxima.IncluirRequisicaoBancoMaxima(pNumeroProposta, pLoginUsuario, pMetodo, "Remessa Liquidação MCC");
 
                 StringContent content = new StringContent(jsonString, Encoding.UTF8, "application/json");
                 // Blocking on Result turns a 60-second timeout into an AggregateException thrown

@@ -1,5 +1,7 @@
 using System;
+using System.Data;
 using TELVOVIO.BPOBack.DML;
+using TELVOVIO.Dados;
 
 namespace TELVOVIO.BPOBack.BLL
 {
@@ -23,7 +25,17 @@ namespace TELVOVIO.BPOBack.BLL
         /// </summary>
         public Banco ConsultarBanco(int pCodigoBanco)
         {
-            throw new NotImplementedException("Cessão remittance and settlement to VortX and MCC");
+            DataSet dsBanco = AcessoDados.ConsultarDataSet(
+                "SELECT BCNOMEBANCO, BCCNPJ FROM BANCO WHERE BCCODBANCO = @p0", pCodigoBanco);
+            if (dsBanco.Tables[0].Rows.Count == 0)
+            {
+                throw new Exception("Banco " + pCodigoBanco + " não cadastrado!");
+            }
+
+            Banco objBanco = new Banco();
+            objBanco.NomeBanco = Convert.ToString(dsBanco.Tables[0].Rows[0]["BCNOMEBANCO"]);
+            objBanco.CNPJ = Convert.ToString(dsBanco.Tables[0].Rows[0]["BCCNPJ"]);
+            return objBanco;
         }
 
         #endregion

@@ -1,5 +1,7 @@
 using System;
+using System.Data;
 using TELVOVIO.BPOBack.DML;
+using TELVOVIO.Dados;
 
 namespace TELVOVIO.BPOBack.BLL
 {
@@ -15,7 +17,19 @@ namespace TELVOVIO.BPOBack.BLL
         /// </summary>
         public Cessao ConsultarCessao(string pCodigoCessao)
         {
-            throw new NotImplementedException("Cessão remittance and settlement to VortX and MCC");
+            DataSet dsCessao = AcessoDados.ConsultarDataSet(
+                "SELECT CSCODFIDC, CSSISEXT, CSTPCESS FROM CESSAO WHERE CSNRCESS = @p0", pCodigoCessao);
+            if (dsCessao.Tables[0].Rows.Count == 0)
+            {
+                throw new Exception("Cessão " + pCodigoCessao + " não cadastrada!");
+            }
+
+            DataRow drCessao = dsCessao.Tables[0].Rows[0];
+            Cessao objCessao = new Cessao();
+            objCessao.CodigoFIDC = Convert.ToInt32(drCessao["CSCODFIDC"]);
+            objCessao.SistemaExternoCessao = (TiposBack.TipoSistemaExternoCessao)Convert.ToInt32(drCessao["CSSISEXT"]);
+            objCessao.TipoDeCessao = (TiposBack.TipoCessao)Convert.ToInt32(drCessao["CSTPCESS"]);
+            return objCessao;
         }
 
         /// <summary>
@@ -23,7 +37,7 @@ namespace TELVOVIO.BPOBack.BLL
         /// </summary>
         public void AtualizarDataUltimaLiquidacao(DateTime pData)
         {
-            throw new NotImplementedException("Cessão remittance and settlement to VortX and MCC");
+            AcessoDados.ExecutarComando("UPDATE PARAMETRO_BACKOFFICE SET PMDTULTLIQCESS = @p0 WHERE PMID = 1", pData);
         }
 
         #endregion

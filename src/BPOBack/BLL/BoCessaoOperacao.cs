@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using TELVOVIO.BPOBack.DML;
+using TELVOVIO.Dados;
 
 namespace TELVOVIO.BPOBack.BLL
 {
@@ -49,7 +50,29 @@ namespace TELVOVIO.BPOBack.BLL
         /// </summary>
         public CessaoParcelas ConsultarCessaoParcelas(string pNumeroCessao, string pNumeroOperacao, int pSequencia)
         {
-            throw new NotImplementedException("Cessão remittance and settlement to VortX and MCC");
+            DataSet dsParcelas = AcessoDados.ConsultarDataSet(
+                "SELECT O.OPOPERCONS, CP.CONROPER, CP.CPNRPARC, CP.CPDTCESS, P.PADTVCTO, CP.CPVLRCED, P.PAVLRPARC " +
+                "FROM CESSAO_PARCELA CP " +
+                "INNER JOIN PARCELA P ON P.OPNROPER = CP.CONROPER AND P.PANRPARC = CP.CPNRPARC " +
+                "INNER JOIN OPERACAO O ON O.OPNROPER = CP.CONROPER " +
+                "WHERE CP.CONRCESS = @p0 AND CP.CONROPER = @p1 AND CP.CONRSEQ = @p2 ORDER BY CP.CPNRPARC",
+                pNumeroCessao, pNumeroOperacao, pSequencia);
+
+            CessaoParcelas objParcelas = new CessaoParcelas();
+            foreach (DataRow drParcela in dsParcelas.Tables[0].Rows)
+            {
+                CessaoParcela objParcela = new CessaoParcela();
+                objParcela.NumeroCessao = pNumeroCessao;
+                objParcela.NumeroOperacaoConsignada = Convert.ToString(drParcela["OPOPERCONS"]);
+                objParcela.NumeroContrato = Convert.ToString(drParcela["CONROPER"]);
+                objParcela.NumeroParcela = Convert.ToInt32(drParcela["CPNRPARC"]);
+                objParcela.DataCessao = Convert.ToDateTime(drParcela["CPDTCESS"]);
+                objParcela.DataVencimentoParcela = Convert.ToDateTime(drParcela["PADTVCTO"]);
+                objParcela.ValorCedido = Convert.ToDouble(drParcela["CPVLRCED"]);
+                objParcela.ValorParcela = Convert.ToDouble(drParcela["PAVLRPARC"]);
+                objParcelas.Add(objParcela);
+            }
+            return objParcelas;
         }
 
         #endregion

@@ -1,6 +1,8 @@
 using System;
 using System.Data;
 using TELVOVIO.BPOBack.DML;
+using TELVOVIO.BPOCartao.DML;
+using TELVOVIO.Dados;
 
 namespace TELVOVIO.BPOBack.BLL
 {
@@ -12,11 +14,21 @@ namespace TELVOVIO.BPOBack.BLL
         #region Metodos
 
         /// <summary>
-        /// Operações da cessão ainda não registradas para o serviço.
+        /// Operações da cessão ainda não registradas para o serviço nem aceitas pela VortX em outro serviço.
         /// </summary>
         public DataSet ConsultarOperacoesRemessaVortX(string pCodigoCessao, int pIdServico)
         {
-            throw new NotImplementedException("Cessão remittance and settlement to VortX and MCC");
+            return AcessoDados.ConsultarDataSet(
+                "SELECT O.OPCODBANCO, O.OPNRPROP, CO.CONRCESS, CO.CONROPER, CO.CONRSEQ, C.CLTPFJ, C.CLCPF, C.CLNOMECLI, " +
+                "E.CECEP, E.CEEND, E.CENREND, E.CECMPLTO, E.CEBAIRRO, E.CECIDADE, E.CEUF " +
+                "FROM CESSAO_OPERACAO CO " +
+                "INNER JOIN OPERACAO O ON O.OPNROPER = CO.CONROPER " +
+                "INNER JOIN CLIENTE C ON C.CLCODCLI = O.OPCODCLI " +
+                "LEFT JOIN CLIENTE_ENDERECO E ON E.CLCODCLI = C.CLCODCLI AND E.CETPEND = @p2 " +
+                "WHERE CO.CONRCESS = @p0 AND NOT EXISTS (SELECT 1 FROM CESSAO_VORTX CV WHERE CV.CONRCESS = CO.CONRCESS " +
+                "AND CV.CONROPER = CO.CONROPER AND CV.CONRSEQ = CO.CONRSEQ AND (CV.CVIDSERV = @p1 OR CV.CVSTATUS = @p3)) " +
+                "ORDER BY CO.CONRSEQ, CO.CONROPER",
+                pCodigoCessao, pIdServico, (int)TiposCartao.TipoEndereco.Residencial, (int)TiposBack.StatusProcessamento.Retorno);
         }
 
         /// <summary>
@@ -24,23 +36,44 @@ namespace TELVOVIO.BPOBack.BLL
         /// </summary>
         public void IncluirOperacaoCessaoVortX(int pIdServico, string pNumeroCessao, string pNumeroOperacao, int pSequencia, TiposBack.StatusProcessamento pStatus, string pIdUnico, string pMensagem)
         {
-            throw new NotImplementedException("Cessão remittance and settlement to VortX and MCC");
+            AcessoDados.ExecutarComando(
+                "INSERT INTO CESSAO_VORTX (CVIDSERV, CONRCESS, CONROPER, CONRSEQ, CVSTATUS, CVIDUNICO, CVMSG, CVDTINC) " +
+                "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7)",
+                pIdServico, pNumeroCessao, pNumeroOperacao, pSequencia, (int)pStatus, pIdUnico, pMensagem, DateTime.Now);
         }
 
         /// <summary>
-        /// Parcelas cedidas liquidadas no período.
+        /// Movimentos do período das parcelas cedidas em cessões VortX, com o id único da remessa da operação.
         /// </summary>
         public DataSet ConsultarOperacaoLiquidacaoVortX(DateTime pDataInicial, DateTime pDataFinal)
         {
-            throw new NotImplementedException("Cessão remittance and settlement to VortX and MCC");
+            return AcessoDados.ConsultarDataSet(
+                "SELECT O.OPCODBANCO, CS.CSCODFIDC, C.CLTPFJ, C.CLCPF, C.CLNOMECLI, " +
+                "(SELECT CV.CVIDUNICO FROM CESSAO_VORTX CV WHERE CV.CONRCESS = CP.CONRCESS AND CV.CONROPER = CP.CONROPER " +
+                "AND CV.CONRSEQ = CP.CONRSEQ AND CV.CVIDUNICO <> '' ORDER BY CV.CVIDSERV DESC LIMIT 1) AS CVIDUNICO, " +
+                "O.OPOPERCONS, P.PANRPARC, CP.CONROPER, P.PADTVCTO, P.PAVLRPARC, M.PADTMOV, M.PAVLRMOV, M.PACNTRL, P.PADTLIQ, " +
+                "CP.CONRCESS, CP.CONRSEQ " +
+                "FROM CESSAO_PARCELA CP " +
+                "INNER JOIN CESSAO CS ON CS.CSNRCESS = CP.CONRCESS " +
+                "INNER JOIN PARCELA P ON P.OPNROPER = CP.CONROPER AND P.PANRPARC = CP.CPNRPARC " +
+                "INNER JOIN PARCELA_MOVIMENTO M ON M.OPNROPER = P.OPNROPER AND M.PANRPARC = P.PANRPARC " +
+                "INNER JOIN OPERACAO O ON O.OPNROPER = P.OPNROPER " +
+                "INNER JOIN CLIENTE C ON C.CLCODCLI = O.OPCODCLI " +
+                "WHERE CS.CSSISEXT = @p0 AND M.PADTMOV >= @p1 AND M.PADTMOV < @p2 " +
+                "AND (CP.CPDTRECOMP IS NULL OR CP.CPDTRECOMP > M.PADTMOV) " +
+                "ORDER BY CP.CONRCESS, CP.CONROPER, P.PANRPARC, M.PACNTRL",
+                (int)TiposBack.TipoSistemaExternoCessao.VORTX, pDataInicial.Date, pDataFinal.Date.AddDays(1));
         }
 
         /// <summary>
-        /// Registra o envio da liquidação de uma parcela com a resposta da plataforma.
+        /// Registra o envio da liquidação de uma parcela com a resposta da plataforma (um novo envio pelo mesmo serviço substitui o anterior).
         /// </summary>
         public void IncluirLiquidacaoCessaoVortX(int pIdServico, string pNumeroCessao, string pNumeroOperacao, int pNumeroParcela, int pControle, int pSequencia, TiposBack.StatusProcessamento pStatus, string pIdUnico, string pMensagem)
         {
-            throw new NotImplementedException("Cessão remittance and settlement to VortX and MCC");
+            AcessoDados.ExecutarComando(
+                "INSERT OR REPLACE INTO CESSAO_VORTX_LIQUIDACAO (VLIDSERV, CONRCESS, CONROPER, CONRSEQ, PANRPARC, PACNTRL, VLSTATUS, VLIDUNICO, VLMSG, VLDTINC) " +
+                "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9)",
+                pIdServico, pNumeroCessao, pNumeroOperacao, pSequencia, pNumeroParcela, pControle, (int)pStatus, pIdUnico, pMensagem, DateTime.Now);
         }
 
         #endregion

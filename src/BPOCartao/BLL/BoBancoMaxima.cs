@@ -1,5 +1,6 @@
 using System;
 using TELVOVIO.BPOCartao.DML;
+using TELVOVIO.Dados;
 
 namespace TELVOVIO.BPOCartao.BLL
 {
@@ -13,13 +14,17 @@ namespace TELVOVIO.BPOCartao.BLL
         /// <summary>Registra uma requisição e devolve o seu id.</summary>
         public int IncluirRequisicaoBancoMaxima(int pNumeroProposta, string pLoginUsuario, TiposCartao.MetodosAPI pMetodo, string pDescricao)
         {
-            throw new NotImplementedException("Cessão remittance and settlement to VortX and MCC");
+            return Convert.ToInt32(AcessoDados.ConsultarEscalar(
+                "INSERT INTO REQUISICAO_API (RQNRPROP, RQLOGIN, RQMETODO, RQDESCR, RQDTREQ) VALUES (@p0, @p1, @p2, @p3, @p4) RETURNING RQIDMSG",
+                pNumeroProposta, pLoginUsuario, (int)pMetodo, pDescricao, DateTime.Now));
         }
 
         /// <summary>Registra a resposta da requisição pIdMensagem.</summary>
         public void IncluirRetornoBancoMaxima(int pNumeroProposta, int pIdMensagem, string pRetorno)
         {
-            throw new NotImplementedException("Cessão remittance and settlement to VortX and MCC");
+            AcessoDados.ExecutarComando(
+                "UPDATE REQUISICAO_API SET RQRETORNO = @p0, RQDTRET = @p1 WHERE RQIDMSG = @p2 AND RQNRPROP = @p3",
+                pRetorno, DateTime.Now, pIdMensagem, pNumeroProposta);
         }
 
         #endregion

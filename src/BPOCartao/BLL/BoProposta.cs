@@ -1,5 +1,7 @@
 using System;
+using System.Data;
 using TELVOVIO.BPOCartao.DML;
+using TELVOVIO.Dados;
 
 namespace TELVOVIO.BPOCartao.BLL
 {
@@ -43,7 +45,18 @@ namespace TELVOVIO.BPOCartao.BLL
         /// <summary>Documentos da proposta do tipo pedido.</summary>
         public PropostaDocumentos ConsultarDocumentosProposta(int pNumeroProposta, TiposCartao.TipoDocumento pTipoDocumento)
         {
-            throw new NotImplementedException("Cessão remittance and settlement to VortX and MCC");
+            DataSet dsDocumentos = AcessoDados.ConsultarDataSet(
+                "SELECT DPNMARQ FROM PROPOSTA_DOCUMENTO WHERE PRNRPROP = @p0 AND DPTPDOC = @p1 ORDER BY DPNMARQ",
+                pNumeroProposta, (int)pTipoDocumento);
+
+            PropostaDocumentos objDocumentos = new PropostaDocumentos();
+            foreach (DataRow drDocumento in dsDocumentos.Tables[0].Rows)
+            {
+                PropostaDocumento objDocumento = new PropostaDocumento();
+                objDocumento.NomeArquivo = Convert.ToString(drDocumento["DPNMARQ"]);
+                objDocumentos.Add(objDocumento);
+            }
+            return objDocumentos;
         }
 
         #endregion
