@@ -1,5 +1,7 @@
 using System;
+using System.Data;
 using TELVOVIO.BPOConsig.DML;
+using TELVOVIO.Dados;
 
 namespace TELVOVIO.BPOConsig.BLL
 {
@@ -10,16 +12,29 @@ namespace TELVOVIO.BPOConsig.BLL
     {
         #region Metodos
 
-        /// <summary>Propostas que estão na atividade da esteira (número e id externo).</summary>
+        /// <summary>Propostas de empréstimo que estão na atividade da esteira (número e id externo).</summary>
         public Propostas ConsultarPropostasNaAtividade(int pCodigoAtividade)
         {
-            throw new NotImplementedException("Auxílio Brasil authorization check (KardBank), Não Perturbe extraction, commission closing");
+            DataSet dsPropostas = AcessoDados.ConsultarDataSet(
+                "SELECT PRNRPROP, PRIDEXT FROM PROPOSTA WHERE PRCODBKO = 1 AND PRCODATIV = @p0 ORDER BY PRNRPROP", pCodigoAtividade);
+
+            Propostas objPropostas = new Propostas();
+            foreach (DataRow drProposta in dsPropostas.Tables[0].Rows)
+            {
+                Proposta objProposta = new Proposta();
+                objProposta.NumeroProposta = Convert.ToInt32(drProposta["PRNRPROP"]);
+                objProposta.IDExterno = Convert.ToString(drProposta["PRIDEXT"]);
+                objPropostas.Add(objProposta);
+            }
+            return objPropostas;
         }
 
-        /// <summary>Grava uma observação na proposta, com o indicador que o chamador passa.</summary>
+        /// <summary>Grava uma observação na proposta, com o indicador de alerta que o chamador passa.</summary>
         public void IncluirObservacaoProposta(int pNumeroProposta, string pObservacao, int pCodigoUsuario, bool pIndicador)
         {
-            throw new NotImplementedException("Auxílio Brasil authorization check (KardBank), Não Perturbe extraction, commission closing");
+            AcessoDados.ExecutarComando(
+                "INSERT INTO PROPOSTA_OBSERVACAO (PRNRPROP, POTEXTO, POCODUSU, POALERTA, PODTINC) VALUES (@p0, @p1, @p2, @p3, @p4)",
+                pNumeroProposta, pObservacao, pCodigoUsuario, pIndicador ? 1 : 0, DateTime.Now);
         }
 
         #endregion
