@@ -1,4 +1,7 @@
 using System;
+using TELVOVIO.BPOBack.BLL;
+using TELVOVIO.BPOBack.DML;
+using TELVOVIO.BPOContabil.BLL;
 
 namespace TELVOVIO.BPOServ.Contabil
 {
@@ -20,7 +23,8 @@ namespace TELVOVIO.BPOServ.Contabil
 
         public void ProcessarServico(int pIdServico)
         {
-            throw new NotImplementedException("Accounting services (TELVOVIO.BPOServ.Contabil)");
+            Servico servico = new BoServicos().ConsultarServico(pIdServico);
+            new BoContabil().FecharData(Convert.ToDateTime(servico.ChaveExterna));
         }
 
         #endregion

@@ -1,4 +1,8 @@
 using System;
+using System.Configuration;
+using TELVOVIO.BPOBack.BLL;
+using TELVOVIO.BPOBack.DML;
+using TELVOVIO.BPOContabil.BLL;
 
 namespace TELVOVIO.BPOServ.Contabil
 {
@@ -20,7 +24,10 @@ namespace TELVOVIO.BPOServ.Contabil
 
         public void ProcessarServico(int pIdServico)
         {
-            throw new NotImplementedException("Accounting services (TELVOVIO.BPOServ.Contabil)");
+            BoServicos boServicos = new BoServicos();
+            Servico servico = boServicos.ConsultarServico(pIdServico);
+            string strArquivo = new BoContabil().GerarRemessaAutbank(ConfigurationManager.AppSettings["DiretorioRemessaContabil"], Convert.ToDateTime(servico.ChaveExterna));
+            boServicos.IncluirServicoRetorno(servico.IDServico, "ARQUIVO", strArquivo);
         }
 
         #endregion

@@ -1,12 +1,12 @@
 namespace TELVOVIO.BPOContabil.DML
 {
     /// <summary>
-    /// Situação de uma data contábil.
+    /// Situação de uma data contábil; o valor é a letra gravada em CONTABIL_DATA.CDSITUACAO.
     /// </summary>
     public enum StatusDataContabil
     {
-        Aberta = 1,
-        PreFechada = 2,
-        Fechada = 3
+        Aberta = 'A',
+        PreFechada = 'P',
+        Fechada = 'F'
     }
 }
