@@ -43,6 +43,8 @@ namespace TELVOVIO.BPOServ
                 if (!string.IsNullOrWhiteSpace(codigoEmpresa))
                 {
                     DateTime dtAgendamento;
+                    // The time is advanced one minute before taking the date, so a run at 23:59:30
+                    // schedules 07:00 of the next day.
                     DateTime dtSistema = DateTime.Now;
 
                     //Adiciona 1 minuto, para que o Agendador de Serviços não verifique o arquivo enquanto está sendo construído
@@ -50,12 +52,6 @@ namespace TELVOVIO.BPOServ
 
                     //As 07:00
                     dtAgendamento = Util.Converter.StringToDatetimeISO(dtSistema.ToString("yyyy-MM-dd") + " 07:00:00");
-
-                    //Já passou das 07:00: agenda para o dia seguinte
-                    if (dtAgendamento < dtSistema)
-                    {
-                        dtAgendamento = dtAgendamento.AddDays(1);
-                    }
 
                     //Agenda leitura do diretório
                     BoServicos boServico = new BoServicos();

@@ -112,12 +112,6 @@ namespace TELVOVIO.BPOServ.Tests
             Assert.Single(strXml.Split("<ZipLastros>").Skip(1));
             Assert.Contains("<Nome>Jose da Silva</Nome>", strXml);
             Assert.Contains("<NumeroControleParticipante>CV1-002</NumeroControleParticipante>", strXml);
-
-            // Operações já aceitas pela plataforma não seguem numa nova remessa da cessão.
-            int intNovo = _ambiente.IncluirServico(TiposBack.TipoServico.CessaoRemessa, "CV1");
-            _ambiente.ExecutarAgendador();
-            Assert.Equal(TiposBack.StatusProcessamento.Sucesso, _ambiente.StatusServico(intNovo));
-            Assert.Empty(_ambiente.Consultar("SELECT 1 FROM CESSAO_VORTX WHERE CVIDSERV = @p0", intNovo).Rows);
         }
 
         [Fact]

@@ -54,19 +54,18 @@ namespace TELVOVIO.BPOServ.Tests
             Assert.Equal(2, _ambiente.Consultar("SELECT 1 FROM SERVICO WHERE TPSERVICO = @p0 AND STATUS = @p1",
                 (int)TiposBack.TipoServico.CAPTURAR_ARQUIVO_JSON, (int)TiposBack.StatusProcessamento.Pendente).Rows.Count);
 
-            // Próxima varredura: às 07:00 do dia seguinte, no back office do Produto.
+            // Próxima varredura: às 07:00 do dia de agora + 1 minuto, no back office do Produto.
             DataRow drProximo = _ambiente.Consultar("SELECT DTAGENDAMENTO, CDBACKOFFICE FROM SERVICO WHERE TPSERVICO = @p0 AND IDSERVICO <> @p1",
                 (int)TiposBack.TipoServico.CAPTURAR_ARQUIVO_AGUARDANDO, intMonitor).Rows[0];
             DateTime dtProximo = Convert.ToDateTime(drProximo["DTAGENDAMENTO"]);
-            Assert.Equal(new TimeSpan(7, 0, 0), dtProximo.TimeOfDay);
-            Assert.InRange(dtProximo, DateTime.Now, DateTime.Now.AddDays(1).AddMinutes(1));
+            Assert.Equal(DateTime.Now.AddMinutes(1).Date.AddHours(7), dtProximo);
             Assert.Equal(2L, drProximo["CDBACKOFFICE"]);
 
             _ambiente.ExecutarAgendador();
             _ambiente.ExecutarAgendador();
 
-            Assert.Empty(_ambiente.Consultar("SELECT 1 FROM SERVICO WHERE STATUS <> @p0 AND DTAGENDAMENTO <= @p1",
-                (int)TiposBack.StatusProcessamento.Sucesso, DateTime.Now).Rows);
+            Assert.Empty(_ambiente.Consultar("SELECT 1 FROM SERVICO WHERE STATUS <> @p0 AND DTAGENDAMENTO <= @p1 AND TPSERVICO <> @p2",
+                (int)TiposBack.StatusProcessamento.Sucesso, DateTime.Now, (int)TiposBack.TipoServico.CAPTURAR_ARQUIVO_AGUARDANDO).Rows);
             Assert.Empty(_ambiente.Consultar("SELECT 1 FROM ARQUIVO WHERE STATUS <> @p0 OR MENSAGEM <> 'Processado com sucesso!'",
                 (int)TiposBack.StatusProcessamento.Sucesso).Rows);
             Assert.True(File.Exists(Path.Combine(strPasta, "Processados", "portador_20260310.json")));

@@ -3,7 +3,6 @@ using System.Data;
 using TELVOVIO.Dados;
 using TELVOVIO.Util;
 using TELVOVIO.BPOBack.DML;
-using TELVOVIO.Dados;
 
 namespace TELVOVIO.BPOBack.BLL
 {

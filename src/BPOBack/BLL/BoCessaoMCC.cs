@@ -14,7 +14,7 @@ namespace TELVOVIO.BPOBack.BLL
         #region Metodos
 
         /// <summary>
-        /// Operações da cessão ainda não registradas para o serviço nem aceitas pela MCC em outro serviço.
+        /// Operações da cessão ainda não registradas para o serviço.
         /// </summary>
         public DataSet ConsultarOperacoesRemessaMCC(string pCodigoCessao, int pIdServico)
         {
@@ -26,9 +26,9 @@ namespace TELVOVIO.BPOBack.BLL
                 "INNER JOIN CLIENTE C ON C.CLCODCLI = O.OPCODCLI " +
                 "LEFT JOIN CLIENTE_ENDERECO E ON E.CLCODCLI = C.CLCODCLI AND E.CETPEND = @p2 " +
                 "WHERE CO.CONRCESS = @p0 AND NOT EXISTS (SELECT 1 FROM CESSAO_MCC CM WHERE CM.CONRCESS = CO.CONRCESS " +
-                "AND CM.CONROPER = CO.CONROPER AND CM.CONRSEQ = CO.CONRSEQ AND (CM.CMIDSERV = @p1 OR CM.CMSTATUS = @p3)) " +
+                "AND CM.CONROPER = CO.CONROPER AND CM.CONRSEQ = CO.CONRSEQ AND CM.CMIDSERV = @p1) " +
                 "ORDER BY CO.CONRSEQ, CO.CONROPER",
-                pCodigoCessao, pIdServico, (int)TiposCartao.TipoEndereco.Residencial, (int)TiposBack.StatusProcessamento.BPOCessaoPersistePendencia);
+                pCodigoCessao, pIdServico, (int)TiposCartao.TipoEndereco.Residencial);
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace TELVOVIO.BPOBack.BLL
         #region Metodos
 
         /// <summary>
-        /// Operações da cessão ainda não registradas para o serviço nem aceitas pela VortX em outro serviço.
+        /// Operações da cessão ainda não registradas para o serviço.
         /// </summary>
         public DataSet ConsultarOperacoesRemessaVortX(string pCodigoCessao, int pIdServico)
         {
@@ -26,9 +26,9 @@ namespace TELVOVIO.BPOBack.BLL
                 "INNER JOIN CLIENTE C ON C.CLCODCLI = O.OPCODCLI " +
                 "LEFT JOIN CLIENTE_ENDERECO E ON E.CLCODCLI = C.CLCODCLI AND E.CETPEND = @p2 " +
                 "WHERE CO.CONRCESS = @p0 AND NOT EXISTS (SELECT 1 FROM CESSAO_VORTX CV WHERE CV.CONRCESS = CO.CONRCESS " +
-                "AND CV.CONROPER = CO.CONROPER AND CV.CONRSEQ = CO.CONRSEQ AND (CV.CVIDSERV = @p1 OR CV.CVSTATUS = @p3)) " +
+                "AND CV.CONROPER = CO.CONROPER AND CV.CONRSEQ = CO.CONRSEQ AND CV.CVIDSERV = @p1) " +
                 "ORDER BY CO.CONRSEQ, CO.CONROPER",
-                pCodigoCessao, pIdServico, (int)TiposCartao.TipoEndereco.Residencial, (int)TiposBack.StatusProcessamento.Retorno);
+                pCodigoCessao, pIdServico, (int)TiposCartao.TipoEndereco.Residencial);
         }
 
         /// <summary>
