@@ -40,7 +40,9 @@ namespace TELVOVIO.BPOServ.Tests
 
         private string Arquivo(int pIdServico)
         {
-            return (string)_ambiente.Consultar("SELECT VALOR FROM SERVICO_RETORNO WHERE IDSERVICO = @p0 AND CHAVE = 'ARQUIVO'", pIdServico).Rows[0][0];
+            string strNome = (string)_ambiente.Consultar("SELECT VALOR FROM SERVICO_RETORNO WHERE IDSERVICO = @p0 AND CHAVE = 'ARQUIVO'", pIdServico).Rows[0][0];
+            Assert.Equal(Path.GetFileName(strNome), strNome);
+            return Path.Combine(_ambiente.Diretorio, "contabil", strNome);
         }
 
         private void Reprocessar(int pIdServico)

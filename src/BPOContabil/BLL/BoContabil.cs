@@ -117,7 +117,7 @@ namespace TELVOVIO.BPOContabil.BLL
 
         /// <summary>
         /// Lançamentos da data fechada para o Autbank, uma linha por lançamento:
-        /// data;débito;crédito;valor;histórico;operação. Devolve o caminho do arquivo.
+        /// data;débito;crédito;valor;histórico;operação. Devolve o nome do arquivo.
         /// </summary>
         public string GerarRemessaAutbank(string pDiretorio, DateTime pDataContabil)
         {
@@ -268,7 +268,7 @@ namespace TELVOVIO.BPOContabil.BLL
             Directory.CreateDirectory(pDiretorio);
             string strArquivo = Path.Combine(pDiretorio, pNomeArquivo);
             File.WriteAllText(strArquivo, pConteudo);
-            return strArquivo;
+            return pNomeArquivo;
         }
 
         #endregion
