@@ -9,24 +9,18 @@ namespace TELVOVIO.BPOAcesso.BLL
     /// </summary>
     public class BoUsuario
     {
-        #region Variaveis Privadas
-
-        private readonly TiposAcesso.TipoProduto _tipoProduto;
-
-        #endregion
-
         #region Construtores
 
+        /// <summary>Os dois back offices usam a mesma tabela USUARIO.</summary>
         public BoUsuario(TiposAcesso.TipoProduto pTipoProduto)
         {
-            _tipoProduto = pTipoProduto;
         }
 
         #endregion
 
         #region Metodos
 
-        /// <summary>Usuário do produto pelo login.</summary>
+        /// <summary>Usuário pelo login.</summary>
         public Usuario ConsultarUsuario_Login(string pLogin)
         {
             object objCodigo = AcessoDados.ConsultarEscalar("SELECT USCODUSU FROM USUARIO WHERE USLOGIN = @p0", pLogin);
