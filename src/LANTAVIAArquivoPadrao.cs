@@ -96,9 +96,13 @@ namespace TELVOVIO.BPOServ
             }
             catch (Exception ex)
             {
-                // On any failure the file moves to Erro; lines already stored stay stored. If the
-                // move itself fails, that exception replaces the original.
-                File.Move(strNomeArquivoFull, Path.Combine(strDiretorioErros, pArquivo.NomeArquivo));
+                // On any failure the file moves to Erro from wherever it is, replacing one of the
+                // same name; lines already stored stay stored.
+                string strOrigem = File.Exists(strNomeArquivoFull) ? strNomeArquivoFull : Path.Combine(strDiretorioProcessados, pArquivo.NomeArquivo);
+                if (File.Exists(strOrigem))
+                {
+                    File.Move(strOrigem, Path.Combine(strDiretorioErros, pArquivo.NomeArquivo), true);
+                }
                 // nrLinha is the line being read when the error occurred, e.g. "... Linha 5".
                 throw new Exception(ex.Message + " Linha " + nrLinha.ToString());
             }

@@ -114,8 +114,12 @@ namespace TELVOVIO.BPOServ
             }
             catch (Exception ex)
             {
-                //Mover o arquivo para a pasta Erro
-                File.Move(nomeArquivo, Path.Combine(dirErro, pArquivo.NomeArquivo));
+                //Mover o arquivo para a pasta Erro, de onde estiver
+                string origem = File.Exists(nomeArquivo) ? nomeArquivo : Path.Combine(dirDestino, pArquivo.NomeArquivo);
+                if (File.Exists(origem))
+                {
+                    File.Move(origem, Path.Combine(dirErro, pArquivo.NomeArquivo), true);
+                }
 
                 // The count reported is the number of lines already stored, not a position in the
                 // file; lines stored before the failure remain.

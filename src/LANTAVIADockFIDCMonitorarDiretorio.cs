@@ -44,7 +44,8 @@ namespace TELVOVIO.BPOServ
                 {
                     DateTime dtAgendamento;
                     // The time is advanced one minute before taking the date, so a run at 23:59:30
-                    // schedules 07:00 of the next day.
+                    // schedules 07:00 of the next day; once 07:00 of that day has passed, the next
+                    // day's 07:00 is taken.
                     DateTime dtSistema = DateTime.Now;
 
                     //Adiciona 1 minuto, para que o Agendador de Serviços não verifique o arquivo enquanto está sendo construído
@@ -52,6 +53,10 @@ namespace TELVOVIO.BPOServ
 
                     //As 07:00
                     dtAgendamento = Util.Converter.StringToDatetimeISO(dtSistema.ToString("yyyy-MM-dd") + " 07:00:00");
+                    if (dtAgendamento <= dtSistema)
+                    {
+                        dtAgendamento = dtAgendamento.AddDays(1);
+                    }
 
                     //Agenda leitura do diretório
                     BoServicos boServico = new BoServicos();

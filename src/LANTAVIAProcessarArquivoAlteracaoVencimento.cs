@@ -163,7 +163,7 @@ namespace TELVOVIO.BPOServ
                         }
                     }
 
-                    // If no instalment qualified, nothing is written and the line gets no status.
+                    // If no instalment qualified, nothing is written and the line ends in error.
                     if (blnTemAlteracao)
                     {
                         // Annual rate from the IRR of the financed amount against the new cash
@@ -203,6 +203,10 @@ namespace TELVOVIO.BPOServ
                         {
                             boArquivo.FinalizarProcessamentoLinha(pArquivo.IdArquivo, objParcelaArquivo.NumeroLinha, TiposBack.StatusProcessamento.Erro, "Erro: " + ex.Message);
                         }
+                    }
+                    else
+                    {
+                        boArquivo.FinalizarProcessamentoLinha(pArquivo.IdArquivo, objParcelaArquivo.NumeroLinha, TiposBack.StatusProcessamento.Erro, "Não há parcelas em aberto a partir desta parcela!");
                     }
                 }
                 else

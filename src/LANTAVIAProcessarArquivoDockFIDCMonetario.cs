@@ -34,10 +34,16 @@ namespace TELVOVIO.BPOServ
 
             foreach (LinhaArquivo lArquivo in linhasArquivo)
             {
-                // A line whose JSON does not parse throws here, outside the try, and stops the
-                // remaining lines.
-                Dock.FIDCMonetario fidcMonetario =
-                        JsonConvert.DeserializeObject<Dock.FIDCMonetario>(lArquivo.Conteudo);
+                // A line whose JSON does not parse is left null and gets the invalid layout status
+                // below; the remaining lines go on.
+                Dock.FIDCMonetario fidcMonetario = null;
+                try
+                {
+                    fidcMonetario = JsonConvert.DeserializeObject<Dock.FIDCMonetario>(lArquivo.Conteudo);
+                }
+                catch (JsonException)
+                {
+                }
 
                 // A line without cpf is treated as an invalid layout even if the rest of the JSON
                 // parsed.

@@ -30,10 +30,16 @@ namespace TELVOVIO.BPOServ
 
             foreach (LinhaArquivo lArquivo in linhasArquivo)
             {
-                Dock.FIDCPortador fidcPortador =
-                        JsonConvert.DeserializeObject<Dock.FIDCPortador>(lArquivo.Conteudo);
+                Dock.FIDCPortador fidcPortador = null;
+                try
+                {
+                    fidcPortador = JsonConvert.DeserializeObject<Dock.FIDCPortador>(lArquivo.Conteudo);
+                }
+                catch (JsonException)
+                {
+                }
 
-                // A line without cpf counts as an invalid layout.
+                // A line without cpf, or whose JSON does not parse, counts as an invalid layout.
                 if (fidcPortador != null && !string.IsNullOrWhiteSpace(fidcPortador.cpf))
                 {
                     BoDock boDock = new BoDock();
@@ -90,9 +96,8 @@ namespace TELVOVIO.BPOServ
                                                             TELVOVIO.BPOBack.DML.TiposBack.StatusProcessamento.Erro,
                                                             "Layout inválido! Não foi possível converter o JSON!");
 
-                    // The first invalid line ends processing, so the lines after it get no status
-                    // at all.
-                    return;
+                    // An invalid line does not stop the lines after it.
+                    continue;
                 }
             }
         }

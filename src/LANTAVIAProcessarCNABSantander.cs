@@ -154,7 +154,7 @@ namespace TELVOVIO.BPOServ
                             }
                             else
                             {
-                                vResultado = ObterDescricaoRetorno(vRetornoFooterDetalhe);
+                                vResultado = ObterDescricaoRetorno(vRetornoHeaderDetalhe);
 
                                 vBoArquivo.FinalizarProcessamentoLinha(pArquivo.IdArquivo, vLinha.NrLinha, TiposBack.StatusProcessamento.Valido, vResultado);
                             }

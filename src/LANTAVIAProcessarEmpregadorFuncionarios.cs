@@ -20,8 +20,7 @@ namespace TELVOVIO.BPOServ
             LinhasArquivo linhas = bo.ConsultarDetalheArquivo(pArquivo.IdArquivo);
             EmpregadorFuncionarios empregadorFuncionarios = new EmpregadorFuncionarios();
             bool quebrou = false;
-            // Lines are marked Processado as they parse, so when a later line breaks the layout,
-            // earlier lines keep that status even though nothing is saved.
+            // Lines are marked Processado only after every line parsed and the records were saved.
             foreach (LinhaArquivo linha in linhas)
             {
                 String[] colunaArquivo = linha.Conteudo.Split(';');
@@ -61,9 +60,6 @@ namespace TELVOVIO.BPOServ
                 empregadorFuncionario.Renda = Convert.ToDouble(Converter.StringToDouble(colunaArquivo[19]));
                 empregadorFuncionario.MargemDisponivel = Convert.ToDouble(Converter.StringToDouble(colunaArquivo[20]));
                 empregadorFuncionarios.Add(empregadorFuncionario);
-                // Processado here only means the line parsed; the records are saved after the
-                // loop.
-                bo.FinalizarProcessamentoLinha(pArquivo.IdArquivo, linha.NrLinha, StatusProcessamento.Processado, "Processado com sucesso!");
             }
 
             if (quebrou)
@@ -79,6 +75,11 @@ namespace TELVOVIO.BPOServ
             // pChaveExterna must be an integer string; pChaveExterna2 acts as a flag that is true
             // only for exactly "S", so "s" or null read as false.
             boEmpregadorFuncionario.IncluirFuncionarios(pArquivo.IdArquivo, Convert.ToInt32(pChaveExterna), pChaveExterna2 == "S", empregadorFuncionarios);
+
+            foreach (LinhaArquivo linha in linhas)
+            {
+                bo.FinalizarProcessamentoLinha(pArquivo.IdArquivo, linha.NrLinha, StatusProcessamento.Processado, "Processado com sucesso!");
+            }
         }
     }
 }

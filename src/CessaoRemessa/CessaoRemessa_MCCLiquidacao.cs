@@ -142,7 +142,7 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
 
                     // Any serialization or disk error is logged next to the batch and rethrown, so
                     // nothing is posted or recorded.
-                    using (System.IO.StreamWriter file = System.IO.File.CreateText(@"C:\BPO\LOG\RemessaMCC\" + System.Convert.ToString(pServico.IDServico) + "_" + pServico.ChaveExterna + "_" + DateTime.Now.ToString("ddMMyyyyHHmmss") + "_ERRO.txt"))
+                    using (System.IO.StreamWriter file = System.IO.File.CreateText(@"C:\BPO\LOG\RemessaMCC\" + System.Convert.ToString(pServico.IDServico) + "_" + pServico.ChaveExterna.Replace("/", string.Empty) + "_" + DateTime.Now.ToString("ddMMyyyyHHmmss") + "_ERRO.txt"))
                     {
                         file.WriteLine(ex.Message);
 
@@ -177,12 +177,13 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
                 string strStatusRetorno = string.Empty;
                 StatusProcessamento statusProcessamento = StatusProcessamento.OperacaoExecutada;
 
-                // A non-empty "message" in the response marks the whole batch as failed; otherwise
-                // it waits for a later return, with "mensagem" and "id_unico" kept when present.
-                if (!string.IsNullOrWhiteSpace(objDMLResponseRemessaMCC.message))
+                // An empty body or a non-empty "message" in the response marks the whole batch as
+                // failed; otherwise it waits for a later return, with "mensagem" and "id_unico" kept
+                // when present.
+                if (objDMLResponseRemessaMCC == null || !string.IsNullOrWhiteSpace(objDMLResponseRemessaMCC.message))
                 {
                     statusProcessamento = StatusProcessamento.RegistroComErro;
-                    strStatusRetorno = objDMLResponseRemessaMCC.message;
+                    strStatusRetorno = objDMLResponseRemessaMCC?.message ?? "Resposta em branco. Este erro pode ocorrer por timeout na requisição!";
                 }
                 else
                 {

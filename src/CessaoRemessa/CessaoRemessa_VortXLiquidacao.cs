@@ -139,7 +139,7 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
 
                     // Serialization and disk errors are logged beside the batch and rethrown, so
                     // nothing is posted or recorded.
-                    using (System.IO.StreamWriter file = System.IO.File.CreateText(@"C:\BPO\LOG\RemessaVortx\" + System.Convert.ToString(pServico.IDServico) + "_" + pServico.ChaveExterna + "_" + DateTime.Now.ToString("ddMMyyyyHHmmss") + "_ERRO.txt"))
+                    using (System.IO.StreamWriter file = System.IO.File.CreateText(@"C:\BPO\LOG\RemessaVortx\" + System.Convert.ToString(pServico.IDServico) + "_" + pServico.ChaveExterna.Replace("/", string.Empty) + "_" + DateTime.Now.ToString("ddMMyyyyHHmmss") + "_ERRO.txt"))
                     {
                         file.WriteLine(ex.Message);
 
@@ -172,12 +172,12 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
                 string strStatusRetorno = string.Empty;
                 StatusProcessamento statusProcessamento = StatusProcessamento.OperacaoExecutada;
 
-                // A non-empty "message" fails the whole batch; otherwise it waits for a later
-                // return, keeping "mensagem" and "id_unico" when present.
-                if (!string.IsNullOrWhiteSpace(objDMLResponseRemessaVortx.message))
+                // An empty body or a non-empty "message" fails the whole batch; otherwise it waits
+                // for a later return, keeping "mensagem" and "id_unico" when present.
+                if (objDMLResponseRemessaVortx == null || !string.IsNullOrWhiteSpace(objDMLResponseRemessaVortx.message))
                 {
                     statusProcessamento = StatusProcessamento.RegistroComErro;
-                    strStatusRetorno = objDMLResponseRemessaVortx.message;
+                    strStatusRetorno = objDMLResponseRemessaVortx?.message ?? "Resposta em branco. Este erro pode ocorrer por timeout na requisição!";
                 }
                 else
                 {

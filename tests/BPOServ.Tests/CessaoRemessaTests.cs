@@ -175,5 +175,20 @@ namespace TELVOVIO.BPOServ.Tests
             Assert.Equal((long)TiposBack.StatusProcessamento.RegistroComErro, _ambiente.Consultar("SELECT VLSTATUS FROM CESSAO_VORTX_LIQUIDACAO").Rows[0][0]);
             Assert.Equal(DBNull.Value, _ambiente.Consultar("SELECT PMDTULTLIQCESS FROM PARAMETRO_BACKOFFICE").Rows[0][0]);
         }
+
+        [Fact]
+        public async Task LiquidacaoComRespostaEmBrancoGravaErroNasParcelas()
+        {
+            await PrepararAsync("tokV", "tokM");
+            // Plataforma que o stand-in não conhece: 404 sem corpo.
+            _ambiente.Executar("UPDATE PARAMETRO_BACKOFFICE SET PMURLMCC = PMURLMCC || 'x'");
+            IncluirMovimento("M1", 1, new DateTime(2026, 7, 31), 150.0, true);
+            int intServico = _ambiente.IncluirServico(TiposBack.TipoServico.CessaoLiquidacao, "01/07/2026", "31/07/2026");
+
+            _ambiente.ExecutarAgendador();
+
+            Assert.Equal("Erro na Liquidação MeuCashCard: Erro no Processamento da Liquidação: Resposta em branco. Este erro pode ocorrer por timeout na requisição!", _ambiente.Servico(intServico)["MENSAGEM"]);
+            Assert.Equal((long)TiposBack.StatusProcessamento.RegistroComErro, _ambiente.Consultar("SELECT MLSTATUS FROM CESSAO_MCC_LIQUIDACAO").Rows[0][0]);
+        }
     }
 }

@@ -54,11 +54,12 @@ namespace TELVOVIO.BPOServ.Tests
             Assert.Equal(2, _ambiente.Consultar("SELECT 1 FROM SERVICO WHERE TPSERVICO = @p0 AND STATUS = @p1",
                 (int)TiposBack.TipoServico.CAPTURAR_ARQUIVO_JSON, (int)TiposBack.StatusProcessamento.Pendente).Rows.Count);
 
-            // Próxima varredura: às 07:00 do dia de agora + 1 minuto, no back office do Produto.
+            // Próxima varredura: nas próximas 07:00 depois de agora + 1 minuto, no back office do Produto.
             DataRow drProximo = _ambiente.Consultar("SELECT DTAGENDAMENTO, CDBACKOFFICE FROM SERVICO WHERE TPSERVICO = @p0 AND IDSERVICO <> @p1",
                 (int)TiposBack.TipoServico.CAPTURAR_ARQUIVO_AGUARDANDO, intMonitor).Rows[0];
             DateTime dtProximo = Convert.ToDateTime(drProximo["DTAGENDAMENTO"]);
-            Assert.Equal(DateTime.Now.AddMinutes(1).Date.AddHours(7), dtProximo);
+            Assert.Equal(TimeSpan.FromHours(7), dtProximo.TimeOfDay);
+            Assert.InRange(dtProximo, DateTime.Now.AddMinutes(1), DateTime.Now.AddDays(1).AddMinutes(1));
             Assert.Equal(2L, drProximo["CDBACKOFFICE"]);
 
             _ambiente.ExecutarAgendador();
@@ -121,6 +122,30 @@ namespace TELVOVIO.BPOServ.Tests
             Assert.Equal(TiposBack.StatusProcessamento.Sucesso, _ambiente.StatusServico(intMonitor));
             Assert.Single(_ambiente.Consultar("SELECT 1 FROM ARQUIVO").Rows);
             Assert.Single(_ambiente.Consultar("SELECT 1 FROM SERVICO WHERE TPSERVICO = @p0", (int)TiposBack.TipoServico.CAPTURAR_ARQUIVO_AGUARDANDO).Rows);
+        }
+
+        [Fact]
+        public void LinhaSemCpfOuJsonInvalidoFicaEmErroEAsSeguintesSaoImportadas()
+        {
+            foreach (TiposBack.TipoArquivo tipo in new[] { TiposBack.TipoArquivo.FIDC_Portador, TiposBack.TipoArquivo.FIDC_Monetario })
+            {
+                int intIdArquivo = Convert.ToInt32(_ambiente.Consultar("INSERT INTO ARQUIVO (TPARQUIVO, NMARQUIVO) VALUES (@p0, @p1) RETURNING IDARQUIVO", (int)tipo, tipo + ".json").Rows[0][0]);
+                _ambiente.Executar("INSERT INTO ARQUIVO_LINHA (IDARQUIVO, NRLINHA, CONTEUDO) VALUES (@p0, 1, '{\"nome\":\"Sem cpf\"}'), (@p0, 2, '{\"cpf\":'), " +
+                    "(@p0, 3, '{\"cpf\":\"3\",\"numero_controle\":\"X3\"}')", intIdArquivo);
+                _ambiente.IncluirServico(TiposBack.TipoServico.PROCESSAR_ARQUIVO_JSON, intIdArquivo.ToString());
+            }
+
+            _ambiente.ExecutarAgendador();
+
+            foreach (TiposBack.TipoArquivo tipo in new[] { TiposBack.TipoArquivo.FIDC_Portador, TiposBack.TipoArquivo.FIDC_Monetario })
+            {
+                DataTable dtLinhas = Linhas(tipo + ".json");
+                Assert.Equal("Layout inválido! Não foi possível converter o JSON!", dtLinhas.Rows[0]["MENSAGEM"]);
+                Assert.Equal("Layout inválido! Não foi possível converter o JSON!", dtLinhas.Rows[1]["MENSAGEM"]);
+                Assert.Equal((long)TiposBack.StatusProcessamento.Sucesso, dtLinhas.Rows[2]["STATUS"]);
+            }
+            Assert.Equal(3L, _ambiente.Consultar("SELECT nr_linha FROM DOCK_FIDC_PORTADOR WHERE cpf = '3'").Rows[0][0]);
+            Assert.Equal(3L, _ambiente.Consultar("SELECT nr_linha FROM DOCK_FIDC_MONETARIO WHERE numero_controle = 'X3'").Rows[0][0]);
         }
     }
 }
