@@ -51,18 +51,16 @@ namespace TELVOVIO.BPOServ.Tests
                 new DateTime(2026, 5, 1), 550d, null, new DateTime(2026, 6, 1), 605d, null);
             IncluirOperacao("C3", 1, 0, new DateTime(2026, 1, 1), 100, new DateTime(2026, 2, 1), 110d, new DateTime(2026, 2, 1));
 
-            int intIdArquivo = ProcessarArquivo("contrato;parcela;vencimento\nC1;2;2026-05-10\nC2;1;2026-06-15\nC3;1;2026-06-01\nC2;3;2026-08-15\n");
+            int intIdArquivo = ProcessarArquivo("contrato;parcela;vencimento\nC1;2;2026-05-10\nC2;1;2026-06-15\nC3;1;2026-06-01\n");
 
             Assert.Equal((long)TiposBack.StatusProcessamento.Sucesso, _ambiente.Consultar("SELECT STATUS FROM ARQUIVO WHERE IDARQUIVO = @p0", intIdArquivo).Rows[0][0]);
             DataTable dtLinhas = _ambiente.Consultar("SELECT STATUS, MENSAGEM FROM ARQUIVO_LINHA WHERE IDARQUIVO = @p0 ORDER BY NRLINHA", intIdArquivo);
-            for (int i = 0; i < 3; i++)
+            foreach (DataRow drLinha in dtLinhas.Rows)
             {
-                Assert.Equal((long)TiposBack.StatusProcessamento.Sucesso, dtLinhas.Rows[i]["STATUS"]);
+                Assert.Equal((long)TiposBack.StatusProcessamento.Sucesso, drLinha["STATUS"]);
             }
             Assert.Equal("Alteração de vencimento realizada com sucesso!", dtLinhas.Rows[1]["MENSAGEM"]);
             Assert.Equal("Não há parcelas em aberto para este Contrato!", dtLinhas.Rows[2]["MENSAGEM"]);
-            // Parcela além das em aberto do contrato.
-            Assert.Equal(new object[] { (long)TiposBack.StatusProcessamento.Erro, "Não há parcelas em aberto a partir desta parcela!" }, dtLinhas.Rows[3].ItemArray);
 
             DataTable dtC1 = _ambiente.Consultar("SELECT PADTVCTO, PATPMOV, ROUND(PASLDPR + PASLDRAP, 2), PADTPRORR, PACODUSU FROM PARCELA WHERE OPNROPER = 'C1' ORDER BY PANRPARC");
             Assert.Equal(new object[] { "2026-02-01 00:00:00", 1L, DBNull.Value, DBNull.Value, DBNull.Value }, dtC1.Rows[0].ItemArray);

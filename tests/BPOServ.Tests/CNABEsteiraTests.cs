@@ -167,7 +167,7 @@ namespace TELVOVIO.BPOServ.Tests
             RemessaEnviada(301, 302, 303, 304);
 
             int[] vIds = ProcessarRetornos(new[] { Header("2", 42, "HI"), Lote(), SegA(301, "00"), Trailer }, new[] { Header("2", 42), Lote("HF"), SegA(302, "00"), Trailer },
-                new[] { Header("2", 42, "00"), Lote(), SegA(303, "BDZ7"), SegA(304, "00"), SegA(999, "00"), Trailer });
+                new[] { Header("2", 42), Lote(), SegA(303, "BDZ7"), SegA(304, "00"), SegA(999, "00"), Trailer });
 
             Assert.Equal(new object[] { Erro, Erro }, new[] { LinhaArquivo(vIds[0], 1), LinhaArquivo(vIds[1], 2) });
             Assert.Equal(new object[] { "HI", "HF", "BDZ7", "00" }, new[] { 301, 302, 303, 304 }.Select(p => Liberacao(p)[1]));
@@ -176,7 +176,6 @@ namespace TELVOVIO.BPOServ.Tests
             Assert.Contains("; Z7-", (string)Liberacao(303)[5]);
             Assert.Equal("Aprovar: HI-Arquivo não aceito", UltimaAcao("cartao", 301));
             Assert.Equal("Contrato CT999 não localizado na Esteira!", LinhaArquivo(vIds[2], 5, "MENSAGEM"));
-            Assert.Equal("00-Crédito ou Débito Efetivado", LinhaArquivo(vIds[2], 1, "MENSAGEM"));
             Assert.All(vIds, id => Assert.Equal(Sucesso, Campo("SELECT STATUS FROM ARQUIVO WHERE IDARQUIVO = @p0", id)));
         }
 

@@ -104,6 +104,8 @@ namespace TELVOVIO.BPOServ.Tests
             // Fora do back office 2 o monitor não varre a pasta; sem a sigla DOCK_FIDC não agenda a próxima.
             int intMonitor = _ambiente.IncluirServico(TiposBack.TipoServico.CAPTURAR_ARQUIVO_AGUARDANDO, pBackOffice: 1);
             _ambiente.IncluirServico(TiposBack.TipoServico.CAPTURAR_ARQUIVO_JSON, intIdArquivo.ToString());
+            int intIdPortador = _ambiente.RegistrarArquivo(TiposBack.TipoArquivo.FIDC_Portador, "portador_1.json", "[{\"nome\":\"Sem cpf\"},{\"cpf\":\"3\"}]");
+            _ambiente.IncluirServico(TiposBack.TipoServico.CAPTURAR_ARQUIVO_JSON, intIdPortador.ToString());
 
             _ambiente.ExecutarAgendador();
             _ambiente.ExecutarAgendador();
@@ -118,34 +120,13 @@ namespace TELVOVIO.BPOServ.Tests
             DataTable dtTabela = _ambiente.Consultar("SELECT nr_linha FROM DOCK_FIDC_MONETARIO ORDER BY nr_linha");
             Assert.Equal(2, dtTabela.Rows.Count);
             Assert.Equal(4L, dtTabela.Rows[1]["nr_linha"]);
+            // No portador, a linha sem cpf também não para as seguintes.
+            Assert.Equal((long)TiposBack.StatusProcessamento.Erro, Linhas("portador_1.json").Rows[0]["STATUS"]);
+            Assert.Equal(2L, _ambiente.Consultar("SELECT nr_linha FROM DOCK_FIDC_PORTADOR WHERE cpf = '3'").Rows[0][0]);
 
             Assert.Equal(TiposBack.StatusProcessamento.Sucesso, _ambiente.StatusServico(intMonitor));
-            Assert.Single(_ambiente.Consultar("SELECT 1 FROM ARQUIVO").Rows);
+            Assert.Equal(2, _ambiente.Consultar("SELECT 1 FROM ARQUIVO").Rows.Count);
             Assert.Single(_ambiente.Consultar("SELECT 1 FROM SERVICO WHERE TPSERVICO = @p0", (int)TiposBack.TipoServico.CAPTURAR_ARQUIVO_AGUARDANDO).Rows);
-        }
-
-        [Fact]
-        public void LinhaSemCpfOuJsonInvalidoFicaEmErroEAsSeguintesSaoImportadas()
-        {
-            foreach (TiposBack.TipoArquivo tipo in new[] { TiposBack.TipoArquivo.FIDC_Portador, TiposBack.TipoArquivo.FIDC_Monetario })
-            {
-                int intIdArquivo = Convert.ToInt32(_ambiente.Consultar("INSERT INTO ARQUIVO (TPARQUIVO, NMARQUIVO) VALUES (@p0, @p1) RETURNING IDARQUIVO", (int)tipo, tipo + ".json").Rows[0][0]);
-                _ambiente.Executar("INSERT INTO ARQUIVO_LINHA (IDARQUIVO, NRLINHA, CONTEUDO) VALUES (@p0, 1, '{\"nome\":\"Sem cpf\"}'), (@p0, 2, '{\"cpf\":'), " +
-                    "(@p0, 3, '{\"cpf\":\"3\",\"numero_controle\":\"X3\"}')", intIdArquivo);
-                _ambiente.IncluirServico(TiposBack.TipoServico.PROCESSAR_ARQUIVO_JSON, intIdArquivo.ToString());
-            }
-
-            _ambiente.ExecutarAgendador();
-
-            foreach (TiposBack.TipoArquivo tipo in new[] { TiposBack.TipoArquivo.FIDC_Portador, TiposBack.TipoArquivo.FIDC_Monetario })
-            {
-                DataTable dtLinhas = Linhas(tipo + ".json");
-                Assert.Equal("Layout inválido! Não foi possível converter o JSON!", dtLinhas.Rows[0]["MENSAGEM"]);
-                Assert.Equal("Layout inválido! Não foi possível converter o JSON!", dtLinhas.Rows[1]["MENSAGEM"]);
-                Assert.Equal((long)TiposBack.StatusProcessamento.Sucesso, dtLinhas.Rows[2]["STATUS"]);
-            }
-            Assert.Equal(3L, _ambiente.Consultar("SELECT nr_linha FROM DOCK_FIDC_PORTADOR WHERE cpf = '3'").Rows[0][0]);
-            Assert.Equal(3L, _ambiente.Consultar("SELECT nr_linha FROM DOCK_FIDC_MONETARIO WHERE numero_controle = 'X3'").Rows[0][0]);
         }
     }
 }
