@@ -96,17 +96,25 @@ namespace TELVOVIO.BPOServ
             }
             catch (Exception ex)
             {
-                // On any failure the file moves to Erro from wherever it is, replacing one of the
-                // same name; lines already stored stay stored.
-                string strOrigem = File.Exists(strNomeArquivoFull) ? strNomeArquivoFull : Path.Combine(strDiretorioProcessados, pArquivo.NomeArquivo);
-                if (File.Exists(strOrigem))
-                {
-                    File.Move(strOrigem, Path.Combine(strDiretorioErros, pArquivo.NomeArquivo), true);
-                }
+                // On any failure the file moves to Erro; lines already stored stay stored.
+                MoverArquivoErro(strNomeArquivoFull, strDiretorioProcessados, strDiretorioErros, pArquivo.NomeArquivo);
                 // nrLinha is the line being read when the error occurred, e.g. "... Linha 5".
                 throw new Exception(ex.Message + " Linha " + nrLinha.ToString());
             }
 
+        }
+
+        /// <summary>
+        /// Move o arquivo para a pasta Erro de onde estiver (entrada ou Processados), substituindo um de
+        /// mesmo nome, para que o erro original da captura não se perca.
+        /// </summary>
+        protected static void MoverArquivoErro(string pNomeArquivoFull, string pDiretorioProcessados, string pDiretorioErros, string pNomeArquivo)
+        {
+            string strOrigem = File.Exists(pNomeArquivoFull) ? pNomeArquivoFull : Path.Combine(pDiretorioProcessados, pNomeArquivo);
+            if (File.Exists(strOrigem))
+            {
+                File.Move(strOrigem, Path.Combine(pDiretorioErros, pNomeArquivo), true);
+            }
         }
 
     }

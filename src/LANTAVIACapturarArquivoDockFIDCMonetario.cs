@@ -114,12 +114,8 @@ namespace TELVOVIO.BPOServ
             }
             catch (Exception ex)
             {
-                //Mover o arquivo para a pasta Erro, de onde estiver
-                string origem = File.Exists(nomeArquivo) ? nomeArquivo : Path.Combine(dirDestino, pArquivo.NomeArquivo);
-                if (File.Exists(origem))
-                {
-                    File.Move(origem, Path.Combine(dirErro, pArquivo.NomeArquivo), true);
-                }
+                //Mover o arquivo para a pasta Erro
+                MoverArquivoErro(nomeArquivo, dirDestino, dirErro, pArquivo.NomeArquivo);
 
                 // The count reported is the number of lines already stored, not a position in the
                 // file; lines stored before the failure remain.

@@ -102,12 +102,8 @@ namespace TELVOVIO.BPOServ
             }
             catch(Exception ex)
             {
-                //Mover o arquivo para a pasta Erro, de onde estiver
-                string origem = File.Exists(nomeArquivo) ? nomeArquivo : Path.Combine(dirDestino, pArquivo.NomeArquivo);
-                if (File.Exists(origem))
-                {
-                    File.Move(origem, Path.Combine(dirErro, pArquivo.NomeArquivo), true);
-                }
+                //Mover o arquivo para a pasta Erro
+                MoverArquivoErro(nomeArquivo, dirDestino, dirErro, pArquivo.NomeArquivo);
 
                 // The original exception type and stack trace are replaced by a plain Exception
                 // carrying the message and the count of stored lines.
