@@ -30,10 +30,6 @@ namespace TELVOVIO.BPOServ
             string strDiretorioProcessados = Path.Combine(strDiretorioArquivos, "Processados");
             string strDiretorioErros = Path.Combine(strDiretorioArquivos, "Erro");
 
-            // Path.Combine with one argument returns it as is.
-            strDiretorioProcessados = Path.Combine(strDiretorioProcessados);
-            strDiretorioErros = Path.Combine(strDiretorioErros);
-
             if (!Directory.Exists(strDiretorioProcessados))
             {
                 Directory.CreateDirectory(strDiretorioProcessados);
@@ -52,8 +48,6 @@ namespace TELVOVIO.BPOServ
             try
             {
                 BoArquivos boArquivo = new BoArquivos();
-
-                LinhasArquivo objLinhasArquivo = new LinhasArquivo();
 
                 using (StreamReader sr = new StreamReader(strNomeArquivoFull, System.Text.Encoding.UTF8))
                 {

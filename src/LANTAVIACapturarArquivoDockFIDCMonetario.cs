@@ -35,11 +35,6 @@ namespace TELVOVIO.BPOServ
             string dirDestino = Path.Combine(dirOrigem, "Processados");
             string dirErro = Path.Combine(dirOrigem, "Erro");
 
-            // Path.Combine with a single argument returns it unchanged.
-            dirDestino = Path.Combine(dirDestino);
-
-            dirErro = Path.Combine(dirErro);
-
             if (!Directory.Exists(dirDestino))
             {
                 Directory.CreateDirectory(dirDestino);
@@ -59,8 +54,6 @@ namespace TELVOVIO.BPOServ
             try
             {
                 var boArquivos = new BoArquivos();
-
-                var linhaArquivo = new LinhasArquivo();
 
                 using (StreamReader reader = new StreamReader(nomeArquivo, System.Text.Encoding.UTF8))
                 {

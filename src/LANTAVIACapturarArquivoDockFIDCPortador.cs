@@ -26,10 +26,6 @@ namespace TELVOVIO.BPOServ
             string dirDestino = Path.Combine(dirOrigem, "Processados");
             string dirErro = Path.Combine(dirOrigem, "Erro");
 
-            dirDestino = Path.Combine(dirDestino);
-
-            dirErro = Path.Combine(dirErro);
-
             if (!Directory.Exists(dirDestino))
             {
                 Directory.CreateDirectory(dirDestino);
@@ -49,8 +45,6 @@ namespace TELVOVIO.BPOServ
             try
             {
                 var boArquivos = new BoArquivos();
-
-                var linhaArquivo = new LinhasArquivo();
 
                 using (StreamReader reader = new StreamReader(nomeArquivo, System.Text.Encoding.UTF8))
                 {

@@ -94,8 +94,6 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
                                                                             , Convert.ToString(dr["CONROPER"])
                                                                             , Convert.ToInt32(dr["CONRSEQ"]));
 
-                int seqTitulos = 0;
-
                 foreach (CessaoParcela parcela in parcelas)
                 {
                     MCCAquisicaoRemessa_Instrucoes_Aquisicoes_Aquisicao_Cedente_Titulos_Titulo titulos = new MCCAquisicaoRemessa_Instrucoes_Aquisicoes_Aquisicao_Cedente_Titulos_Titulo();
@@ -132,7 +130,6 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
                     valorTotal = valorTotal + Math.Round(parcela.ValorCedido, 2);
 
                     MCCRemessa.Instrucoes.Aquisicoes.Aquisicao.Cedente.Titulos.Titulo.Add(titulos);
-                    seqTitulos++;
                 }
             }
 

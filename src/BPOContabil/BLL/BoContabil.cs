@@ -266,8 +266,7 @@ namespace TELVOVIO.BPOContabil.BLL
         private static string GravarArquivo(string pDiretorio, string pNomeArquivo, string pConteudo)
         {
             Directory.CreateDirectory(pDiretorio);
-            string strArquivo = Path.Combine(pDiretorio, pNomeArquivo);
-            File.WriteAllText(strArquivo, pConteudo);
+            File.WriteAllText(Path.Combine(pDiretorio, pNomeArquivo), pConteudo);
             return pNomeArquivo;
         }
 
