@@ -462,7 +462,7 @@ namespace TELVOVIO.BPOServ
                 if (_item.NomeParametro == "NRSEQ")
                 {
                     // A null content becomes 0, so the first file is numbered 000001.
-                    _retParam.NumeroSequencial = Convert.ToInt32(TELVOVIO.Util.Converter.NullToInt32Zero(_item.Conteudo));
+                    _retParam.NumeroSequencial = TELVOVIO.Util.Converter.NullToInt32Zero(_item.Conteudo);
                 }
                 else if (_item.NomeParametro == "DIRREM")
                 {

@@ -38,7 +38,7 @@ namespace TELVOVIO.BPOServ
             if (!string.IsNullOrWhiteSpace(strServico))
                 if (strServico == "1" && SiglaCliente.Sigla == SiglaCliente.TipoCliente.TalreNo)
                 {
-                    DateTime dataAgendameto = Convert.ToDateTime(DateTime.Now.AddMinutes(1));
+                    DateTime dataAgendameto = DateTime.Now.AddMinutes(1);
                     BoServicos servico = new BoServicos();
                     servico.AgendarServico(TELVOVIO.BPOBack.DML.TiposBack.TipoServico.ConsultaAutorizacaoAuxilioBrasil, 0, string.Empty, string.Empty, string.Empty, string.Empty, Convert.ToInt32(strServico), dataAgendameto, "KDBSISTEMA");
                 }

@@ -263,9 +263,9 @@ namespace TELVOVIO.BPOServ
             BPOCartao.DML.Loja loja = boLoja.ConsultarLoja_Codigo(pAquisicao.CodigoLoja);
             // The hierarchy is followed store to operator to manager to promoter; a missing link
             // at any level throws, which the caller records as a line error.
-            BPOCartao.DML.Operador operador = boOperador.ConsultarOperador_Codigo(Convert.ToInt32(loja.OperadorLoja.Codigo));
-            BPOCartao.DML.Gerente gerente = boGerente.ConsultarGerente_Codigo(Convert.ToInt32(operador.GerenteOperador.Codigo));
-            BPOCartao.DML.Promotora promotora = boPromotora.ConsultarPromotora_Codigo(Convert.ToInt32(gerente.PromotoraGerente.Codigo));
+            BPOCartao.DML.Operador operador = boOperador.ConsultarOperador_Codigo(loja.OperadorLoja.Codigo);
+            BPOCartao.DML.Gerente gerente = boGerente.ConsultarGerente_Codigo(operador.GerenteOperador.Codigo);
+            BPOCartao.DML.Promotora promotora = boPromotora.ConsultarPromotora_Codigo(gerente.PromotoraGerente.Codigo);
             BPOCartao.DML.Produto produto = boProduto.ConsultarProduto(pAquisicao.CodigoProduto);
 
             if (CodigoClienteBackOffice == 0)
@@ -457,11 +457,11 @@ namespace TELVOVIO.BPOServ
             Operacao.ValorDespesas = 0;
             Operacao.ValorTC = pAquisicao.ValorTC;
             Operacao.ValorComissao = 0;
-            Operacao.CodigoMatriz = Convert.ToInt32(promotora.MatrizPromotora.Codigo);
-            Operacao.CodigoPromotora = Convert.ToInt32(promotora.Codigo);
-            Operacao.CodigoGerente = Convert.ToInt32(gerente.Codigo);
-            Operacao.CodigoOperador = Convert.ToInt32(operador.Codigo);
-            Operacao.CodigoLoja = Convert.ToInt32(loja.Codigo);
+            Operacao.CodigoMatriz = promotora.MatrizPromotora.Codigo;
+            Operacao.CodigoPromotora = promotora.Codigo;
+            Operacao.CodigoGerente = gerente.Codigo;
+            Operacao.CodigoOperador = operador.Codigo;
+            Operacao.CodigoLoja = loja.Codigo;
             Operacao.CodigoEmpregador = pAquisicao.CodigoEmpregador;
             Operacao.CodigoOrgao = pAquisicao.CodigoOrgao;
             Operacao.CodigoTabela = string.Empty;

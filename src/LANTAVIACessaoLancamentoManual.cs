@@ -72,7 +72,7 @@ namespace TELVOVIO.BPOServ
                     ,
                     NumeroParcela = Convert.ToInt32(row["PANRPARC"])
                     ,
-                    ValorCedido = (double)Convert.ToDouble(row["VALOR_CESSAO"])
+                    ValorCedido = Convert.ToDouble(row["VALOR_CESSAO"])
                     ,
                     DataCessao = dataProcessamento
                 });

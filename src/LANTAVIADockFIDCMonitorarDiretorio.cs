@@ -85,7 +85,7 @@ namespace TELVOVIO.BPOServ
             // Loads the service row to get its back-office code and the login used for every file
             // and service queued below.
             BoServicos boServico = new BoServicos();
-            Servico servico = (Servico)boServico.ConsultarServico(pIdServico);
+            Servico servico = boServico.ConsultarServico(pIdServico);
 
             //Só processar serviços se for para o produto Back
             if (servico.CodigoBackOffice == 2)

@@ -128,7 +128,7 @@ namespace TELVOVIO.BPOServ
                             objParcelas[i].TipoMovimento = TiposBack.TipoMovimentoParcela.Prorrogacao;
                             // Re-dated instalments carry their remaining balance; unchanged ones
                             // keep their full instalment value in the flow.
-                            objCalcOper.VtVlrParc[i] = Convert.ToDouble(objParcelas[i].SaldoRemanescente);
+                            objCalcOper.VtVlrParc[i] = objParcelas[i].SaldoRemanescente;
  
                             if (strTipoDiaVencimento == "DC")
                             {
@@ -149,7 +149,7 @@ namespace TELVOVIO.BPOServ
                         else
                         {
                             objParcelas[i].TipoMovimento = TiposBack.TipoMovimentoParcela.Original;
-                            objCalcOper.VtVlrParc[i] = Convert.ToDouble(objParcelas[i].ValorParcela);
+                            objCalcOper.VtVlrParc[i] = objParcelas[i].ValorParcela;
                             objCalcOper.VtDtVcto[i] = objParcelas[i].DataDeVencimento;
 
                             objParcelas[i].DataDeVencimento = objCalcOper.VtDtVcto[i];

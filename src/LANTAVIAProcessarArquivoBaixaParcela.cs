@@ -36,7 +36,7 @@ namespace TELVOVIO.BPOServ
                 // the line.
                 int numParcela = Convert.ToInt32(colunas[1]);
                 int codHistorico = Convert.ToInt32(colunas[2]);
-                double valParcela = Convert.ToDouble(Converter.StringToDouble(colunas[3]));
+                double valParcela = Converter.StringToDouble(colunas[3]);
                 // Every parcel carries the same movement date taken from pChaveExterna2, parsed
                 // with the current culture; it is parsed again, unchanged, for BaixarParcelas.
                 DateTime dataMov = Convert.ToDateTime(pChaveExterna2);

@@ -120,7 +120,7 @@ namespace TELVOVIO.BPOServ
                             // Converting the sequence to an int and back drops leading zeros, so
                             // "000123" is looked up as "123". The stored NRSEQ result must use the
                             // same unpadded form.
-                            ServicoRetorno vServicoRetorno = vBoServ.ConsultarRetornoServico(BPOBack.DML.TiposBack.TipoServico.GeracaoCNAB, "NRSEQ", Convert.ToString(Convert.ToInt32(vNumeroSequencial)));
+                            ServicoRetorno vServicoRetorno = vBoServ.ConsultarRetornoServico(BPOBack.DML.TiposBack.TipoServico.GeracaoCNAB, "NRSEQ", Convert.ToString(vNumeroSequencial));
 
                             if ((vServicoRetorno == null) || (vServicoRetorno.IDServico == 0))
                             {
@@ -288,7 +288,7 @@ namespace TELVOVIO.BPOServ
                                             // currency units: "000000000012345" becomes 123.45.
                                             // The proposal is updated before the workflow is told
                                             // to release.
-                                            vBoProposta.PropostaLiberacaoAtualizar(vIdServicoRemessa, Convert.ToInt32(vNumeroProposta), TiposCartao.StatusProcessamento.Valido, vDataOper, Convert.ToDouble(vValorPago) / 100, vIdTitRPA2, vResultado);
+                                            vBoProposta.PropostaLiberacaoAtualizar(vIdServicoRemessa, vNumeroProposta, TiposCartao.StatusProcessamento.Valido, vDataOper, Convert.ToDouble(vValorPago) / 100, vIdTitRPA2, vResultado);
 
                                             // Liberar na Esteira do Cartão
                                             EsteiraCartao.AcionarEsteiraCartao(vParametrosSantander.URLWsEsteira, vParametrosSantander.UsuarioWsEsteira, vParametrosSantander.SenhaWsEsteira, vNumeroProposta, 
@@ -299,7 +299,7 @@ namespace TELVOVIO.BPOServ
                                             // Failed items are stored with the indeterminate date
                                             // and a zero amount, and the workflow is told not to
                                             // release.
-                                            vBoProposta.PropostaLiberacaoAtualizar(vIdServicoRemessa, Convert.ToInt32(vNumeroProposta), TiposCartao.StatusProcessamento.Erro, Constantes.DataIndeterminada, 0, vIdTitRPA2, vResultado);
+                                            vBoProposta.PropostaLiberacaoAtualizar(vIdServicoRemessa, vNumeroProposta, TiposCartao.StatusProcessamento.Erro, Constantes.DataIndeterminada, 0, vIdTitRPA2, vResultado);
                                             
                                             // Erro não Liberar na Esteira do Cartão
                                             EsteiraCartao.AcionarEsteiraCartao(vParametrosSantander.URLWsEsteira, vParametrosSantander.UsuarioWsEsteira, vParametrosSantander.SenhaWsEsteira, vNumeroProposta, 
@@ -985,7 +985,7 @@ namespace TELVOVIO.BPOServ
                 // remittance parameter set is converted.
                 if (_item.NomeParametro == "NRSEQ")
                 {
-                    vRetorno.NumeroSequencial = Convert.ToInt32(Converter.NullToInt32Zero(_item.Conteudo));
+                    vRetorno.NumeroSequencial = Converter.NullToInt32Zero(_item.Conteudo);
                 }
                 else if (_item.NomeParametro == "DIRREM")
                 {

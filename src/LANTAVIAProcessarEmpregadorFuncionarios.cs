@@ -40,25 +40,25 @@ namespace TELVOVIO.BPOServ
                 // line status recorded.
                 empregadorFuncionario.CodigoEmpregador = Convert.ToInt32(colunaArquivo[0]);
                 empregadorFuncionario.CodigoOrgao = Convert.ToInt32(colunaArquivo[1]);
-                empregadorFuncionario.CPF = CpfCNPJ.FormataCpfCNPJ(Convert.ToString(colunaArquivo[2]), CpfCNPJ.TipoCPFCNPJ.TipoCPF);
-                empregadorFuncionario.Matricula = Convert.ToString(colunaArquivo[3]);
-                empregadorFuncionario.Nome = Convert.ToString(colunaArquivo[4]);
+                empregadorFuncionario.CPF = CpfCNPJ.FormataCpfCNPJ(colunaArquivo[2], CpfCNPJ.TipoCPFCNPJ.TipoCPF);
+                empregadorFuncionario.Matricula = colunaArquivo[3];
+                empregadorFuncionario.Nome = colunaArquivo[4];
                 empregadorFuncionario.DataNascimento = Converter.StringToDatetimeISO(colunaArquivo[5]);
-                empregadorFuncionario.CEP = Convert.ToString(colunaArquivo[6]);
-                empregadorFuncionario.Logradouro = Convert.ToString(colunaArquivo[7]);
-                empregadorFuncionario.LogradouroNR = Convert.ToString(colunaArquivo[8]);
-                empregadorFuncionario.Complemento = Convert.ToString(colunaArquivo[9]);
-                empregadorFuncionario.Bairro = Convert.ToString(colunaArquivo[10]);
-                empregadorFuncionario.Cidade = Convert.ToString(colunaArquivo[11]);
-                empregadorFuncionario.UF = Convert.ToString(colunaArquivo[12]);
-                empregadorFuncionario.DDDCEL = Convert.ToString(colunaArquivo[13]);
-                empregadorFuncionario.FoneCEL = Convert.ToString(colunaArquivo[14]);
-                empregadorFuncionario.Banco = Convert.ToString(colunaArquivo[15]);
-                empregadorFuncionario.Agencia = Convert.ToString(colunaArquivo[16]);
-                empregadorFuncionario.Conta = Convert.ToString(colunaArquivo[17]);
-                empregadorFuncionario.ContaDV = Convert.ToString(colunaArquivo[18]);
-                empregadorFuncionario.Renda = Convert.ToDouble(Converter.StringToDouble(colunaArquivo[19]));
-                empregadorFuncionario.MargemDisponivel = Convert.ToDouble(Converter.StringToDouble(colunaArquivo[20]));
+                empregadorFuncionario.CEP = colunaArquivo[6];
+                empregadorFuncionario.Logradouro = colunaArquivo[7];
+                empregadorFuncionario.LogradouroNR = colunaArquivo[8];
+                empregadorFuncionario.Complemento = colunaArquivo[9];
+                empregadorFuncionario.Bairro = colunaArquivo[10];
+                empregadorFuncionario.Cidade = colunaArquivo[11];
+                empregadorFuncionario.UF = colunaArquivo[12];
+                empregadorFuncionario.DDDCEL = colunaArquivo[13];
+                empregadorFuncionario.FoneCEL = colunaArquivo[14];
+                empregadorFuncionario.Banco = colunaArquivo[15];
+                empregadorFuncionario.Agencia = colunaArquivo[16];
+                empregadorFuncionario.Conta = colunaArquivo[17];
+                empregadorFuncionario.ContaDV = colunaArquivo[18];
+                empregadorFuncionario.Renda = Converter.StringToDouble(colunaArquivo[19]);
+                empregadorFuncionario.MargemDisponivel = Converter.StringToDouble(colunaArquivo[20]);
                 empregadorFuncionarios.Add(empregadorFuncionario);
             }
 

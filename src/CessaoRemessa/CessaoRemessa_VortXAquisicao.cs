@@ -65,7 +65,7 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
             _XMLRemessa.Instrucoes.Aquisicoes.Aquisicao.Cedente.Titulos.Titulo = new List<VortXAquisicaoRemessa_Instrucoes_Aquisicoes_Aquisicao_Cedente_Titulos_Titulo>();
             _XMLRemessa.Identificacao = "LAYOUT002";
             // Dates in the layout are formatted as dd/MM/yyyy.
-            _XMLRemessa.DataGeracao = Convert.ToDateTime(DateTime.Now.Date).ToString("dd/MM/yyyy");
+            _XMLRemessa.DataGeracao = DateTime.Now.Date.ToString("dd/MM/yyyy");
             _XMLRemessa.CNPJCustodiante = "22.610.500/0001-88";
 
             FIDC fidcobj = null;
@@ -131,9 +131,9 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
                     // instalment 5 gives "987-005".
                     tit.DadosTitulos.NumeroControleParticipante = parcela.NumeroOperacaoConsignada + "-" + Convert.ToString(parcela.NumeroParcela).PadLeft(3, '0');
                     tit.DadosTitulos.NumeroDocumento = parcela.NumeroContrato + "-" + Convert.ToString(parcela.NumeroParcela).PadLeft(3, '0');
-                    tit.DadosTitulos.DataEmissao = Convert.ToDateTime(parcela.DataCessao).ToString("dd/MM/yyyy");
-                    tit.DadosTitulos.DataAquisicao = Convert.ToDateTime(parcela.DataCessao).ToString("dd/MM/yyyy");
-                    tit.DadosTitulos.DataVencimento = Convert.ToDateTime(parcela.DataVencimentoParcela).ToString("dd/MM/yyyy");
+                    tit.DadosTitulos.DataEmissao = parcela.DataCessao.ToString("dd/MM/yyyy");
+                    tit.DadosTitulos.DataAquisicao = parcela.DataCessao.ToString("dd/MM/yyyy");
+                    tit.DadosTitulos.DataVencimento = parcela.DataVencimentoParcela.ToString("dd/MM/yyyy");
                     tit.DadosTitulos.ValorPresente = parcela.ValorCedido;
                     tit.DadosTitulos.ValorNominal = parcela.ValorParcela;
                     tit.DadosTitulos.ValorCusto = 0;

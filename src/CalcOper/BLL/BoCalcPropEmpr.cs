@@ -38,7 +38,7 @@ namespace TELVOVIO.CalcOper.BLL
             for (int i = 0; i < intPrazo; i++)
             {
                 DateTime dtMes = pFinanciamento.Vencimento1oData.AddMonths(i);
-                DateTime dtVencimento = new DateTime(dtMes.Year, dtMes.Month, Math.Min((int)objVencimento.DiaDebito, DateTime.DaysInMonth(dtMes.Year, dtMes.Month)));
+                DateTime dtVencimento = new DateTime(dtMes.Year, dtMes.Month, Math.Min(objVencimento.DiaDebito, DateTime.DaysInMonth(dtMes.Year, dtMes.Month)));
 
                 // A última parcela amortiza o saldo que resta.
                 double vJuros = Arredondar(i == 0 ? vSaldo * (Math.Pow(1d + vTaxa, pFinanciamento.Carencia / 30d) - 1d) : vSaldo * vTaxa);
