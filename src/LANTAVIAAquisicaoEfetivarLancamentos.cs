@@ -123,7 +123,7 @@ namespace TELVOVIO.BPOServ
                          // The validity band is a constant and the expiry date sits far in the
                          // future so the rate never lapses during pricing.
                          FaixaTaxa = "0,00-10,00",
-                         Validade = Convert.ToDateTime("02/02/2079"),
+                         Validade = TELVOVIO.Util.Constantes.DataIndeterminada,
                          Taxa = pOperacao.TaxaCL
                      }
                  }

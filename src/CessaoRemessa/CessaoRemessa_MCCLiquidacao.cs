@@ -90,7 +90,7 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
 
                     // Rows whose settlement date is 02/02/2079 get form "03" and a residual; all
                     // others get form "01" and keep the default residual.
-                    if (Convert.ToDateTime(row["PADTLIQ"]).ToString("dd/MM/yyyy") == "02/02/2079")
+                    if (Convert.ToDateTime(row["PADTLIQ"]).Date == Constantes.DataIndeterminada)
                     {
                         objDMLMCCRemessaAquisicaoTitulo.FormaLiquidacao = "03";
                         // Residual is nominal minus settled, rounded to two places: 150.00 -

@@ -92,10 +92,10 @@ namespace TELVOVIO.BPOServ.Tests
 
             DataTable dtLote = Executar();
 
-            Assert.Equal(new object[] { 4L, "Erro ao gerar Operação: Loja 5 não cadastrada ou sem operador!" }, dtLote.Rows[0].ItemArray);
-            Assert.Equal(new object[] { 4L, "Taxa IRR Negativa! Favor rever as condições da Operação!" }, dtLote.Rows[1].ItemArray);
-            Assert.Equal(new object[] { 4L, DBNull.Value }, dtLote.Rows[2].ItemArray);
-            Assert.Equal(new object[] { 4L, "Erro ao gerar Operação: Operação A9 já cadastrada!" }, dtLote.Rows[3].ItemArray);
+            Assert.Equal(new object[] { (long)TiposBack.StatusProcessamento.Erro, "Erro ao gerar Operação: Loja 5 não cadastrada ou sem operador!" }, dtLote.Rows[0].ItemArray);
+            Assert.Equal(new object[] { (long)TiposBack.StatusProcessamento.Erro, "Taxa IRR Negativa! Favor rever as condições da Operação!" }, dtLote.Rows[1].ItemArray);
+            Assert.Equal(new object[] { (long)TiposBack.StatusProcessamento.Erro, DBNull.Value }, dtLote.Rows[2].ItemArray);
+            Assert.Equal(new object[] { (long)TiposBack.StatusProcessamento.Erro, "Erro ao gerar Operação: Operação A9 já cadastrada!" }, dtLote.Rows[3].ItemArray);
             Assert.Equal(1L, _ambiente.Consultar("SELECT COUNT(*) FROM OPERACAO").Rows[0][0]);
             Assert.Equal(0L, _ambiente.Consultar("SELECT COUNT(*) FROM PARCELA").Rows[0][0]);
             Assert.Equal(1L, _ambiente.Consultar("SELECT COUNT(*) FROM CLIENTE").Rows[0][0]);

@@ -15,7 +15,7 @@ namespace TELVOVIO.BPOServ.Tests
     /// <summary>Remessa e retorno CNAB Santander e a esteira, pelo agendador, com o stand-in numa porta livre.</summary>
     public class CNABEsteiraTests : IDisposable
     {
-        private const long Sucesso = 3, Erro = 4;
+        private const long Sucesso = (long)StatusProcessamento.Sucesso, Erro = (long)StatusProcessamento.Erro;
         private readonly AmbienteTeste _amb = new AmbienteTeste();
         private readonly WebApplication _esteira;
         private readonly string _url;

@@ -145,8 +145,9 @@ namespace TELVOVIO.BPOServ.Tests
         {
             string strPasta = PrepararExtracao();
             // (data de captura, status, conteúdo da linha)
-            object[] vArquivos = { "2025-02-28 23:59:59", 3, "fevereiro", "2025-03-01 00:00:00", 3, "marco1", "2025-03-31 18:00:00", 3, "marco31",
-                "2025-03-15 10:00:00", 4, "com erro", "2025-04-01 00:00:00", 3, "abril" };
+            const int Sucesso = (int)TiposBack.StatusProcessamento.Sucesso, Erro = (int)TiposBack.StatusProcessamento.Erro;
+            object[] vArquivos = { "2025-02-28 23:59:59", Sucesso, "fevereiro", "2025-03-01 00:00:00", Sucesso, "marco1", "2025-03-31 18:00:00", Sucesso, "marco31",
+                "2025-03-15 10:00:00", Erro, "com erro", "2025-04-01 00:00:00", Sucesso, "abril" };
             for (int i = 0; i < vArquivos.Length; i += 3)
             {
                 int intIdArquivo = Convert.ToInt32(_ambiente.Consultar("INSERT INTO ARQUIVO (TPARQUIVO, NMARQUIVO, STATUS, DTFIM) VALUES (@p0, 'np.txt', @p1, @p2) RETURNING IDARQUIVO",
