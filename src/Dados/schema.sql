@@ -54,7 +54,6 @@ CREATE TABLE IF NOT EXISTS ARQUIVO_LINHA (
     PRIMARY KEY (IDARQUIVO, NRLINHA)
 );
 
--- (SERVICO, SERVICO_RETORNO, ARQUIVO, ARQUIVO_LINHA: see top)
 -- ===== dados de negocio =====
 -- Convenções: datas TEXT 'yyyy-MM-dd HH:mm:ss'; valores/taxas REAL; códigos e enums INTEGER (valor numérico do enum).
 
@@ -501,7 +500,7 @@ CREATE TABLE IF NOT EXISTS PROPOSTA (
     PRCODCLI    INTEGER,
     PRCODATIV   INTEGER,            -- atividade atual na esteira (ATIVIDADE_ESTEIRA)
     PRDTATIV    TEXT,               -- entrada na atividade atual
-    PRSITUACAO  TEXT,               -- situação (ver MODELO_DADOS.md)
+    PRSITUACAO  TEXT,               -- situação da proposta
     PRDTSIT     TEXT,
     PRCODUSU    INTEGER             -- usuário da última ação de esteira
 );
@@ -657,7 +656,7 @@ CREATE TABLE IF NOT EXISTS CONTABIL_DATA (
 );
 
 CREATE TABLE IF NOT EXISTS CONTABIL_EVENTO (
-    EVCODEVT    INTEGER NOT NULL PRIMARY KEY,  -- tipo de evento (ver MODELO_DADOS.md)
+    EVCODEVT    INTEGER NOT NULL PRIMARY KEY,  -- TipoEventoContabil
     EVDESCR     TEXT,
     EVCTADEB    TEXT,
     EVCTACRED   TEXT
