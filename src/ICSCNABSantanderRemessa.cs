@@ -258,8 +258,8 @@ namespace TELVOVIO.BPOServ
         private String MontaLinhaSegmentoA(DataRow item)
         {
             StringBuilder _linha = new StringBuilder();
-            string _cartao = System.Convert.ToString(item["PRNROPER"]);
-            double _valequivalente = System.Convert.ToDouble(item["PPVLRLIQ"]);
+            string _contrato = System.Convert.ToString(item["PRNROPER"]);
+            double _valorLiquido = System.Convert.ToDouble(item["PPVLRLIQ"]);
 
             _linha.Append("033");
             _linha.Append("0001");
@@ -291,7 +291,7 @@ namespace TELVOVIO.BPOServ
             _linha.Append(String.Empty.PadLeft(15, '0'));
 
             // VALOR QUE SERÁ DEPOSITADO NA CONTA DO FUNCIONÁRIO COM 15 DIGITOS
-            _linha.Append(TELVOVIO.Util.Converter.DoubleToString(_valequivalente, 2, true, true).PadLeft(15, '0'));
+            _linha.Append(TELVOVIO.Util.Converter.DoubleToString(_valorLiquido, 2, true, true).PadLeft(15, '0'));
 
             // The proposal number is written here, and is the same key later used to release the
             // proposal.
@@ -301,7 +301,7 @@ namespace TELVOVIO.BPOServ
             _linha.Append(String.Empty.PadLeft(15, '0'));
 
             // CAMPO "COMPLEMENTO DE INFORMAÇÃO"
-            _linha.Append(("Pagamento do Contrato: " + _cartao).PadRight(40, ' '));
+            _linha.Append(("Pagamento do Contrato: " + _contrato).PadRight(40, ' '));
 
             // TIPO DE CONTA
             if (TELVOVIO.BPOCartao.DML.TiposCartao.ConverterTipoConta(Convert.ToInt32(item["PBTPCONTA"])) == TELVOVIO.BPOCartao.DML.TiposCartao.TipoConta.Credito)

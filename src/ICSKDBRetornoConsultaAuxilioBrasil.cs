@@ -32,15 +32,15 @@ namespace TELVOVIO.BPOServ
         /// </summary>
         public void AgendarServico(int pIdServico)
         {
-            string strServico = System.Configuration.ConfigurationManager.AppSettings["Produto"];
+            string strProduto = System.Configuration.ConfigurationManager.AppSettings["Produto"];
        
 
-            if (!string.IsNullOrWhiteSpace(strServico))
-                if (strServico == "1" && SiglaCliente.Sigla == SiglaCliente.TipoCliente.TalreNo)
+            if (!string.IsNullOrWhiteSpace(strProduto))
+                if (strProduto == "1" && SiglaCliente.Sigla == SiglaCliente.TipoCliente.TalreNo)
                 {
-                    DateTime dataAgendameto = DateTime.Now.AddMinutes(1);
-                    BoServicos servico = new BoServicos();
-                    servico.AgendarServico(TELVOVIO.BPOBack.DML.TiposBack.TipoServico.ConsultaAutorizacaoAuxilioBrasil, 0, string.Empty, string.Empty, string.Empty, string.Empty, Convert.ToInt32(strServico), dataAgendameto, "KDBSISTEMA");
+                    DateTime dataAgendamento = DateTime.Now.AddMinutes(1);
+                    BoServicos boServico = new BoServicos();
+                    boServico.AgendarServico(TELVOVIO.BPOBack.DML.TiposBack.TipoServico.ConsultaAutorizacaoAuxilioBrasil, 0, string.Empty, string.Empty, string.Empty, string.Empty, Convert.ToInt32(strProduto), dataAgendamento, "KDBSISTEMA");
                 }
             
         }
@@ -58,22 +58,22 @@ namespace TELVOVIO.BPOServ
             {
                 IEnumerable<TELVOVIO.BPOConsig.DML.ParametroRotina> enParam = new BoParametrosRotina().ConsultarParametrosRotina("ESTEIRA_PROPOSTA").Where(a => a.NomeParametro == "NRATIV_AUTAUXBR");
 
-                int codAtividedeEsteira = 0;
+                int codAtividadeEsteira = 0;
 
                 // If several NRATIV_AUTAUXBR rows exist, the last one read wins.
                 if (enParam != null)
                     if (enParam.Count() > 0)
                         foreach (var objParam in enParam)
-                            codAtividedeEsteira = Convert.ToInt32(objParam.Conteudo);
+                            codAtividadeEsteira = Convert.ToInt32(objParam.Conteudo);
 
-                if (codAtividedeEsteira > 0)
+                if (codAtividadeEsteira > 0)
                 {                     
 
                     BoProposta boProposta = new BoProposta();
                     BoCliente boCliente = new BoCliente();
                     BPOAcesso.BLL.BoUsuario boUsuario = new BPOAcesso.BLL.BoUsuario(BPOAcesso.DML.TiposAcesso.TipoProduto.BackOffice);
 
-                    TELVOVIO.BPOConsig.DML.Propostas propEsteira = boProposta.ConsultarPropostasNaAtividade(codAtividedeEsteira);
+                    TELVOVIO.BPOConsig.DML.Propostas propEsteira = boProposta.ConsultarPropostasNaAtividade(codAtividadeEsteira);
 
                     if (propEsteira != null)
                     {

@@ -29,8 +29,8 @@ namespace TELVOVIO.BPOServ
         public void ProcessarServico(int pIdServico)
         {
             BoArquivos boArquivo = new BoArquivos();
-            BoServicos boServio = new BoServicos();
-            Servico objServico = boServio.ConsultarServico(pIdServico);
+            BoServicos boServico = new BoServicos();
+            Servico objServico = boServico.ConsultarServico(pIdServico);
 
             Arquivo objArquivo = boArquivo.ConsultarArquivo(Convert.ToInt32(objServico.ChaveExterna));
 

@@ -23,10 +23,10 @@ namespace TELVOVIO.BPOServ
         public void ProcessarServico(int pIdServico)
         {
             BPOBack.BLL.BoServicos boServico = new BPOBack.BLL.BoServicos();
-            BPOBack.BLL.BoCessaoOperacao boCessao = new BPOBack.BLL.BoCessaoOperacao();
+            BPOBack.BLL.BoCessaoOperacao boCessaoOperacao = new BPOBack.BLL.BoCessaoOperacao();
             BPOBack.DML.Servico servico = boServico.ConsultarServico(pIdServico);
 
-            string chaveExterna = servico.ChaveExterna;
+            string codigoCessao = servico.ChaveExterna;
             int numeroBordero = Convert.ToInt32(servico.ChaveExterna2);
             DateTime dataBase = Convert.ToDateTime(servico.ChaveExterna3);
             int codigoConvenio = Convert.ToInt32(servico.ChaveExterna4);
@@ -40,14 +40,14 @@ namespace TELVOVIO.BPOServ
                 borderos.Add(numeroBordero);
             }
 
-            System.Data.DataSet parcelas = boCessao.ConsultarParcelasCedidas(chaveExterna, borderos, codigoConvenio, dataBase);
+            System.Data.DataSet parcelas = boCessaoOperacao.ConsultarParcelasCedidas(codigoCessao, borderos, codigoConvenio, dataBase);
             BPOBack.DML.CessaoParcelas parcelasCessao = new BPOBack.DML.CessaoParcelas();
             foreach (System.Data.DataRow row in parcelas.Tables[0].Rows)
             {
                 parcelasCessao.Add(new BPOBack.DML.CessaoParcela
                 {
                     NumeroLinha = 0,
-                    NumeroCessao = chaveExterna,
+                    NumeroCessao = codigoCessao,
                     NumeroContrato = Convert.ToString(row["OPNROPER"]),
                     NumeroParcela = Convert.ToInt32(row["CPNRPARC"]),
                     ValorCedido = Convert.ToDouble(row["CPVLRCED"]),
@@ -62,7 +62,7 @@ namespace TELVOVIO.BPOServ
             }
 
 
-            boCessao.LancarRecompra(0, chaveExterna, dataRecompra, parcelasCessao);
+            boCessaoOperacao.LancarRecompra(0, codigoCessao, dataRecompra, parcelasCessao);
         }
 
         #endregion

@@ -41,20 +41,20 @@ namespace TELVOVIO.BPOServ
         /// </summary>
         public void AgendarServico(int pIdServico)
         {
-            string strServico = System.Configuration.ConfigurationManager.AppSettings["Produto"];
+            string strProduto = System.Configuration.ConfigurationManager.AppSettings["Produto"];
 
-            if (!string.IsNullOrWhiteSpace(strServico))
+            if (!string.IsNullOrWhiteSpace(strProduto))
             {
-                DateTime dataAgendameto;
+                DateTime dataAgendamento;
                 DateTime dataProcessamento = DateTime.Now;
 
                 dataProcessamento = dataProcessamento.AddDays(1);
 
-                dataAgendameto = Util.Converter.StringToDatetimeISO(dataProcessamento.ToString("yyyy-MM-dd") + " 07:00:00");
+                dataAgendamento = Util.Converter.StringToDatetimeISO(dataProcessamento.ToString("yyyy-MM-dd") + " 07:00:00");
 
-                BoServicos servico = new BoServicos();
-                servico.AgendarServico(TipoServico.EsteiraAutomatica, 0
-                        , string.Empty, string.Empty, string.Empty, string.Empty, Convert.ToInt32(strServico), dataAgendameto, string.Empty);
+                BoServicos boServico = new BoServicos();
+                boServico.AgendarServico(TipoServico.EsteiraAutomatica, 0
+                        , string.Empty, string.Empty, string.Empty, string.Empty, Convert.ToInt32(strProduto), dataAgendamento, string.Empty);
             }
         }
 

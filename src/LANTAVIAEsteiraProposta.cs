@@ -98,11 +98,11 @@ namespace TELVOVIO.BPOServ
                 TELVOVIO.BPOCartao.DML.TiposCartao.TipoAcaoEsteira tipoEsteira = TELVOVIO.BPOCartao.DML.TiposCartao.ConverterTipoAcaoEsteira(servico.ChaveExterna);
                 // Only an exact "F" in ChaveExterna2 sets the flag. Any other value, including
                 // empty, leaves it false.
-                bool boolFeliz = servico.ChaveExterna2 == "F";
+                bool boolAprovacaoEsteiraFalso = servico.ChaveExterna2 == "F";
 
                 EsteiraCartao.AcionarEsteiraCartao(urlAutomatico, userAutomatico, passAutomatico,
                                                                 servico.NumeroProposta,
-                                                                string.Empty, tipoEsteira, boolFeliz);
+                                                                string.Empty, tipoEsteira, boolAprovacaoEsteiraFalso);
 
             }
         }

@@ -29,9 +29,9 @@ namespace TELVOVIO.BPOServ
         {
             BoServicos _boServicos = new BoServicos();
             Servico _servico = _boServicos.ConsultarServico(pIdServico);
-            BPOConsig.DML.Parametros _boParametros = new TELVOVIO.BPOConsig.BLL.BoParametros().ConsultarParametros();
+            BPOConsig.DML.Parametros _parametros = new TELVOVIO.BPOConsig.BLL.BoParametros().ConsultarParametros();
             // The three external keys of the service are passed through as they are.
-            string _nomeArquivoExtracao = new TELVOVIO.BPOBack.BLL.BoNaoPerturbe().ExtrairArquivoNaoPerturbe(_boParametros.DiretorioBCP, _boParametros.DiretorioArquivoNaoPerturbeExtracao
+            string _nomeArquivoExtracao = new TELVOVIO.BPOBack.BLL.BoNaoPerturbe().ExtrairArquivoNaoPerturbe(_parametros.DiretorioBCP, _parametros.DiretorioArquivoNaoPerturbeExtracao
                 , _servico.ChaveExterna, _servico.ChaveExterna2, _servico.ChaveExterna3);
 
             // The file name is recorded as a return only when the extraction yields a non-blank

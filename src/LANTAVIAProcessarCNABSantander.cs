@@ -62,10 +62,10 @@ namespace TELVOVIO.BPOServ
 
             int vNumeroSequencial = 0;
 
-            string vRetornoHeaderDetalhe = string.Empty;
-            string vRetornoFooterDetalhe = string.Empty;
+            string vRetornoHeaderArquivo = string.Empty;
+            string vRetornoHeaderLote = string.Empty;
 
-            string vIdTitRPA = string.Empty;
+            string vRetornoTitulo = string.Empty;
 
             int vIdServicoRemessa = 0;
 
@@ -144,17 +144,17 @@ namespace TELVOVIO.BPOServ
                             // Positions 231 to 240 hold up to five two-character return codes,
                             // padded with spaces. Trim leaves 0, 2, 4, 6, 8 or 10 characters for
                             // ObterDescricaoRetorno.
-                            vRetornoHeaderDetalhe = vLinha.Conteudo.Substring(230, 10).Trim();
+                            vRetornoHeaderArquivo = vLinha.Conteudo.Substring(230, 10).Trim();
                             // A blank code or "00" counts as no error at this level.
-                            if (!string.IsNullOrWhiteSpace(vRetornoHeaderDetalhe) && vRetornoHeaderDetalhe != "00")
+                            if (!string.IsNullOrWhiteSpace(vRetornoHeaderArquivo) && vRetornoHeaderArquivo != "00")
                             {
-                                vResultado = ObterDescricaoRetorno(vRetornoHeaderDetalhe);
+                                vResultado = ObterDescricaoRetorno(vRetornoHeaderArquivo);
 
                                 vBoArquivo.FinalizarProcessamentoLinha(pArquivo.IdArquivo, vLinha.NrLinha, TiposBack.StatusProcessamento.Erro, vResultado);
                             }
                             else
                             {
-                                vResultado = ObterDescricaoRetorno(vRetornoHeaderDetalhe);
+                                vResultado = ObterDescricaoRetorno(vRetornoHeaderArquivo);
 
                                 vBoArquivo.FinalizarProcessamentoLinha(pArquivo.IdArquivo, vLinha.NrLinha, TiposBack.StatusProcessamento.Valido, vResultado);
                             }
@@ -167,24 +167,24 @@ namespace TELVOVIO.BPOServ
 
                             // The codes read here stay in effect for every following detail line
                             // until another type 1 line replaces them.
-                            vRetornoFooterDetalhe = vLinha.Conteudo.Substring(230, 10).Trim();
+                            vRetornoHeaderLote = vLinha.Conteudo.Substring(230, 10).Trim();
                             // An error code from the type 0 line takes precedence over the type 1
                             // line's own codes, so the type 1 line is marked as an error too.
-                            if (!string.IsNullOrWhiteSpace(vRetornoHeaderDetalhe) && vRetornoHeaderDetalhe != "00")
+                            if (!string.IsNullOrWhiteSpace(vRetornoHeaderArquivo) && vRetornoHeaderArquivo != "00")
                             {
-                                vResultado = ObterDescricaoRetorno(vRetornoHeaderDetalhe);
+                                vResultado = ObterDescricaoRetorno(vRetornoHeaderArquivo);
 
                                 vBoArquivo.FinalizarProcessamentoLinha(pArquivo.IdArquivo, vLinha.NrLinha, TiposBack.StatusProcessamento.Erro, vResultado);
                             }
-                            else if (!string.IsNullOrWhiteSpace(vRetornoFooterDetalhe) && vRetornoFooterDetalhe != "00")
+                            else if (!string.IsNullOrWhiteSpace(vRetornoHeaderLote) && vRetornoHeaderLote != "00")
                             {
-                                vResultado = ObterDescricaoRetorno(vRetornoFooterDetalhe);
+                                vResultado = ObterDescricaoRetorno(vRetornoHeaderLote);
 
                                 vBoArquivo.FinalizarProcessamentoLinha(pArquivo.IdArquivo, vLinha.NrLinha, TiposBack.StatusProcessamento.Erro, vResultado);
                             }
                             else
                             {
-                                vResultado = ObterDescricaoRetorno(vRetornoFooterDetalhe);
+                                vResultado = ObterDescricaoRetorno(vRetornoHeaderLote);
 
                                 vBoArquivo.FinalizarProcessamentoLinha(pArquivo.IdArquivo, vLinha.NrLinha, TiposBack.StatusProcessamento.Valido, vResultado);
                             }
@@ -199,11 +199,11 @@ namespace TELVOVIO.BPOServ
                         {
                             // Holds the return code string that is stored with the proposal:
                             // whichever level decided the outcome.
-                            string vIdTitRPA2 = string.Empty;
+                            string vCodigosRetornoTitulo = string.Empty;
                             TiposCartao.StatusProcessamento vStProcessamentoTitulo = TiposCartao.StatusProcessamento.Indefinido;
                             // The detail line's own return codes sit in the same 231 to 240 field
                             // as in the other record types.
-                            vIdTitRPA = vLinha.Conteudo.Substring(230, 10).Trim();
+                            vRetornoTitulo = vLinha.Conteudo.Substring(230, 10).Trim();
 
                             int vNumeroProposta = 0;
                       
@@ -221,15 +221,15 @@ namespace TELVOVIO.BPOServ
                                 // The contract number is taken from the 40-character text at
                                 // positions 178 to 217, with the "Pagamento do Contrato:" prefix
                                 // and surrounding spaces removed.
-                                string vObsTitulo = vLinha.Conteudo.Substring(177, 40).Trim().Replace("Pagamento do Contrato:", string.Empty).Trim();
+                                string vNumeroContrato = vLinha.Conteudo.Substring(177, 40).Trim().Replace("Pagamento do Contrato:", string.Empty).Trim();
 
-                                Proposta vProposta = new BPOCartao.BLL.BoProposta().ConsultarPropostaContrato(vObsTitulo);
+                                Proposta vProposta = new BPOCartao.BLL.BoProposta().ConsultarPropostaContrato(vNumeroContrato);
                                 // An unknown contract leaves vNumeroProposta at 0. No proposal or
                                 // workflow update is made, but the line is still marked valid
                                 // below, carrying the message.
                                 if ((vProposta == null) || (vProposta.NumeroProposta == 0))
                                 {
-                                    vResultado = string.Format("Contrato {0} não localizado na Esteira!", vObsTitulo);
+                                    vResultado = string.Format("Contrato {0} não localizado na Esteira!", vNumeroContrato);
                                     vStProcessamentoTitulo = TiposCartao.StatusProcessamento.Erro;
                                 }
                                 else
@@ -240,23 +240,23 @@ namespace TELVOVIO.BPOServ
                                     // 1 line's error, then the item's own code. The first
                                     // non-blank code that is not "00" makes the item an error and
                                     // is the code stored with it.
-                                    if (!string.IsNullOrWhiteSpace(vRetornoHeaderDetalhe) && vRetornoHeaderDetalhe != "00")
+                                    if (!string.IsNullOrWhiteSpace(vRetornoHeaderArquivo) && vRetornoHeaderArquivo != "00")
                                     {
-                                        vResultado = ObterDescricaoRetorno(vRetornoHeaderDetalhe);
+                                        vResultado = ObterDescricaoRetorno(vRetornoHeaderArquivo);
                                         vStProcessamentoTitulo = TiposCartao.StatusProcessamento.Erro;
-                                        vIdTitRPA2 = vRetornoHeaderDetalhe;
+                                        vCodigosRetornoTitulo = vRetornoHeaderArquivo;
                                     }
-                                    else if (!string.IsNullOrWhiteSpace(vRetornoFooterDetalhe) && vRetornoFooterDetalhe != "00")
+                                    else if (!string.IsNullOrWhiteSpace(vRetornoHeaderLote) && vRetornoHeaderLote != "00")
                                     {
-                                        vResultado = ObterDescricaoRetorno(vRetornoFooterDetalhe);
+                                        vResultado = ObterDescricaoRetorno(vRetornoHeaderLote);
                                         vStProcessamentoTitulo = TiposCartao.StatusProcessamento.Erro;
-                                        vIdTitRPA2 = vRetornoFooterDetalhe;
+                                        vCodigosRetornoTitulo = vRetornoHeaderLote;
                                     }
-                                    else if (!string.IsNullOrWhiteSpace(vIdTitRPA) && vIdTitRPA != "00")
+                                    else if (!string.IsNullOrWhiteSpace(vRetornoTitulo) && vRetornoTitulo != "00")
                                     {
-                                        vResultado = ObterDescricaoRetorno(vIdTitRPA);
+                                        vResultado = ObterDescricaoRetorno(vRetornoTitulo);
                                         vStProcessamentoTitulo = TiposCartao.StatusProcessamento.Erro;
-                                        vIdTitRPA2 = vIdTitRPA;
+                                        vCodigosRetornoTitulo = vRetornoTitulo;
                                     }
                                     else
                                     {
@@ -264,8 +264,8 @@ namespace TELVOVIO.BPOServ
 
                                         // On success the message still describes the item's code;
                                         // for "00" that gives "00-Crédito ou Débito Efetivado".
-                                        vResultado = ObterDescricaoRetorno(vIdTitRPA);
-                                        vIdTitRPA2 = vIdTitRPA;
+                                        vResultado = ObterDescricaoRetorno(vRetornoTitulo);
+                                        vCodigosRetornoTitulo = vRetornoTitulo;
                                     }
                                 }
 
@@ -288,7 +288,7 @@ namespace TELVOVIO.BPOServ
                                             // currency units: "000000000012345" becomes 123.45.
                                             // The proposal is updated before the workflow is told
                                             // to release.
-                                            vBoProposta.PropostaLiberacaoAtualizar(vIdServicoRemessa, vNumeroProposta, TiposCartao.StatusProcessamento.Valido, vDataOper, Convert.ToDouble(vValorPago) / 100, vIdTitRPA2, vResultado);
+                                            vBoProposta.PropostaLiberacaoAtualizar(vIdServicoRemessa, vNumeroProposta, TiposCartao.StatusProcessamento.Valido, vDataOper, Convert.ToDouble(vValorPago) / 100, vCodigosRetornoTitulo, vResultado);
 
                                             // Liberar na Esteira do Cartão
                                             EsteiraCartao.AcionarEsteiraCartao(vParametrosSantander.URLWsEsteira, vParametrosSantander.UsuarioWsEsteira, vParametrosSantander.SenhaWsEsteira, vNumeroProposta, 
@@ -299,7 +299,7 @@ namespace TELVOVIO.BPOServ
                                             // Failed items are stored with the indeterminate date
                                             // and a zero amount, and the workflow is told not to
                                             // release.
-                                            vBoProposta.PropostaLiberacaoAtualizar(vIdServicoRemessa, vNumeroProposta, TiposCartao.StatusProcessamento.Erro, Constantes.DataIndeterminada, 0, vIdTitRPA2, vResultado);
+                                            vBoProposta.PropostaLiberacaoAtualizar(vIdServicoRemessa, vNumeroProposta, TiposCartao.StatusProcessamento.Erro, Constantes.DataIndeterminada, 0, vCodigosRetornoTitulo, vResultado);
                                             
                                             // Erro não Liberar na Esteira do Cartão
                                             EsteiraCartao.AcionarEsteiraCartao(vParametrosSantander.URLWsEsteira, vParametrosSantander.UsuarioWsEsteira, vParametrosSantander.SenhaWsEsteira, vNumeroProposta, 

@@ -96,40 +96,40 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
 
                 foreach (CessaoParcela parcela in parcelas)
                 {
-                    MCCAquisicaoRemessa_Instrucoes_Aquisicoes_Aquisicao_Cedente_Titulos_Titulo titulos = new MCCAquisicaoRemessa_Instrucoes_Aquisicoes_Aquisicao_Cedente_Titulos_Titulo();
+                    MCCAquisicaoRemessa_Instrucoes_Aquisicoes_Aquisicao_Cedente_Titulos_Titulo titulo = new MCCAquisicaoRemessa_Instrucoes_Aquisicoes_Aquisicao_Cedente_Titulos_Titulo();
 
                     //Sacado
-                    titulos.Sacado = new MCCAquisicaoRemessa_Instrucoes_Aquisicoes_Aquisicao_Cedente_Titulos_Titulo_Sacado();
-                    titulos.Sacado.TipoPessoaMF = Convert.ToString(dr["CLTPFJ"]);
-                    titulos.Sacado.CPFCNPJ = Convert.ToString(dr["CLCPF"]);
-                    titulos.Sacado.Nome = Caracter.RetiraCharEspecial(Convert.ToString(dr["CLNOMECLI"]));
+                    titulo.Sacado = new MCCAquisicaoRemessa_Instrucoes_Aquisicoes_Aquisicao_Cedente_Titulos_Titulo_Sacado();
+                    titulo.Sacado.TipoPessoaMF = Convert.ToString(dr["CLTPFJ"]);
+                    titulo.Sacado.CPFCNPJ = Convert.ToString(dr["CLCPF"]);
+                    titulo.Sacado.Nome = Caracter.RetiraCharEspecial(Convert.ToString(dr["CLNOMECLI"]));
 
                     //Endereço
-                    titulos.Sacado.Endereco = new MCCAquisicaoRemessa_Instrucoes_Aquisicoes_Aquisicao_Cedente_Titulos_Titulo_Sacado_Endereco();
-                    titulos.Sacado.Endereco.CEP = string.Format("{0}-{1}", Convert.ToString(dr["CECEP"]).PadLeft(8, '0').Substring(0, 5), Convert.ToString(dr["CECEP"]).PadLeft(8, '0').Substring(5, 3));
-                    titulos.Sacado.Endereco.Logradouro = Caracter.RetiraCharEspecial(Convert.ToString(dr["CEEND"]));
-                    titulos.Sacado.Endereco.Numero = Caracter.RetiraCharEspecial(Convert.ToString(dr["CENREND"]));
+                    titulo.Sacado.Endereco = new MCCAquisicaoRemessa_Instrucoes_Aquisicoes_Aquisicao_Cedente_Titulos_Titulo_Sacado_Endereco();
+                    titulo.Sacado.Endereco.CEP = string.Format("{0}-{1}", Convert.ToString(dr["CECEP"]).PadLeft(8, '0').Substring(0, 5), Convert.ToString(dr["CECEP"]).PadLeft(8, '0').Substring(5, 3));
+                    titulo.Sacado.Endereco.Logradouro = Caracter.RetiraCharEspecial(Convert.ToString(dr["CEEND"]));
+                    titulo.Sacado.Endereco.Numero = Caracter.RetiraCharEspecial(Convert.ToString(dr["CENREND"]));
 
-                    titulos.Sacado.Endereco.Complemento = Caracter.RetiraCharEspecial(Convert.ToString(dr["CECMPLTO"]));
-                    titulos.Sacado.Endereco.Bairro = Caracter.RetiraCharEspecial(Convert.ToString(dr["CEBAIRRO"]));
-                    titulos.Sacado.Endereco.Municipio = Caracter.RetiraCharEspecial(Convert.ToString(dr["CECIDADE"]));
-                    titulos.Sacado.Endereco.UF = Convert.ToString(dr["CEUF"]);
+                    titulo.Sacado.Endereco.Complemento = Caracter.RetiraCharEspecial(Convert.ToString(dr["CECMPLTO"]));
+                    titulo.Sacado.Endereco.Bairro = Caracter.RetiraCharEspecial(Convert.ToString(dr["CEBAIRRO"]));
+                    titulo.Sacado.Endereco.Municipio = Caracter.RetiraCharEspecial(Convert.ToString(dr["CECIDADE"]));
+                    titulo.Sacado.Endereco.UF = Convert.ToString(dr["CEUF"]);
 
-                    titulos.DadosTitulos = new MCCAquisicaoRemessa_Instrucoes_Aquisicoes_Aquisicao_Cedente_Titulos_Titulo_DadosTitulos();
-                    titulos.DadosTitulos.TipoAtivo = "04";
+                    titulo.DadosTitulos = new MCCAquisicaoRemessa_Instrucoes_Aquisicoes_Aquisicao_Cedente_Titulos_Titulo_DadosTitulos();
+                    titulo.DadosTitulos.TipoAtivo = "04";
 
-                    titulos.DadosTitulos.NumeroControleParticipante = parcela.NumeroOperacaoConsignada + "-" + Convert.ToString(parcela.NumeroParcela).PadLeft(3, '0');
-                    titulos.DadosTitulos.NumeroDocumento = parcela.NumeroContrato + "-" + Convert.ToString(parcela.NumeroParcela).PadLeft(3, '0');
-                    titulos.DadosTitulos.DataEmissao = parcela.DataCessao.ToString("dd/MM/yyyy");
-                    titulos.DadosTitulos.DataAquisicao = parcela.DataCessao.ToString("dd/MM/yyyy");
-                    titulos.DadosTitulos.DataVencimento = parcela.DataVencimentoParcela.ToString("dd/MM/yyyy");
+                    titulo.DadosTitulos.NumeroControleParticipante = parcela.NumeroOperacaoConsignada + "-" + Convert.ToString(parcela.NumeroParcela).PadLeft(3, '0');
+                    titulo.DadosTitulos.NumeroDocumento = parcela.NumeroContrato + "-" + Convert.ToString(parcela.NumeroParcela).PadLeft(3, '0');
+                    titulo.DadosTitulos.DataEmissao = parcela.DataCessao.ToString("dd/MM/yyyy");
+                    titulo.DadosTitulos.DataAquisicao = parcela.DataCessao.ToString("dd/MM/yyyy");
+                    titulo.DadosTitulos.DataVencimento = parcela.DataVencimentoParcela.ToString("dd/MM/yyyy");
 
-                    titulos.DadosTitulos.ValorPresente = parcela.ValorCedido;
-                    titulos.DadosTitulos.ValorNominal = parcela.ValorParcela;
-                    titulos.DadosTitulos.ValorCusto = 0;
+                    titulo.DadosTitulos.ValorPresente = parcela.ValorCedido;
+                    titulo.DadosTitulos.ValorNominal = parcela.ValorParcela;
+                    titulo.DadosTitulos.ValorCusto = 0;
                     valorTotal = valorTotal + Math.Round(parcela.ValorCedido, 2);
 
-                    MCCRemessa.Instrucoes.Aquisicoes.Aquisicao.Cedente.Titulos.Titulo.Add(titulos);
+                    MCCRemessa.Instrucoes.Aquisicoes.Aquisicao.Cedente.Titulos.Titulo.Add(titulo);
                 }
             }
 

@@ -51,10 +51,10 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
         /// <param name="ds">Dados das cessões a serem enviadas na remessa.</param>
         private void GerarRemessaVortX(Servico pServico, Cessao pCessao, DataSet ds)
         {
-            BoCessaoVortX bov = new BoCessaoVortX();
+            BoCessaoVortX boCessaoVortX = new BoCessaoVortX();
             BoCessaoOperacao boOper = new BoCessaoOperacao();
             BoFIDC boFIDC = new BoFIDC();
-            BoBanco bob = new BoBanco();
+            BoBanco boBanco = new BoBanco();
                 
             VortXAquisicaoRemessa _XMLRemessa = new VortXAquisicaoRemessa();
             _XMLRemessa.Instrucoes = new VortXAquisicaoRemessa_Instrucoes();
@@ -69,7 +69,7 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
             _XMLRemessa.CNPJCustodiante = "22.610.500/0001-88";
 
             FIDC fidcobj = null;
-            Banco bank = null;
+            Banco banco = null;
             Parametros parametros = new BoParametros().ConsultarParametros();
 
             //Descarregando o dataset no documento de trabalho.
@@ -81,7 +81,7 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
             {
                 // Fund, seller bank and co-obligation data are taken from the first row only.
                 // Every row in the batch is assumed to share the same OPCODBANCO. If the dataset
-                // is empty, fidcobj and bank stay null and the payment block below fails.
+                // is empty, fidcobj and banco stay null and the payment block below fails.
                 if (linhaNum == 0)
                 {
                     opCodBanco = Convert.ToInt32(linha["OPCODBANCO"]);
@@ -89,10 +89,10 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
                     _XMLRemessa.Fundo = new VortXAquisicaoRemessa_Fundo();
                     _XMLRemessa.Fundo.Nome = fidcobj.Nome;
                     _XMLRemessa.Fundo.CNPJ = fidcobj.CNPJ;
-                    bank = bob.ConsultarBanco( opCodBanco );
+                    banco = boBanco.ConsultarBanco( opCodBanco );
                     _XMLRemessa.Instrucoes.Aquisicoes.Aquisicao.Cedente.TipoPessoaMF = "J";
-                    _XMLRemessa.Instrucoes.Aquisicoes.Aquisicao.Cedente.CPFCNPJ = bank.CNPJ;
-                    _XMLRemessa.Instrucoes.Aquisicoes.Aquisicao.Cedente.Nome = bank.NomeBanco;
+                    _XMLRemessa.Instrucoes.Aquisicoes.Aquisicao.Cedente.CPFCNPJ = banco.CNPJ;
+                    _XMLRemessa.Instrucoes.Aquisicoes.Aquisicao.Cedente.Nome = banco.NomeBanco;
 
                     // Any transfer type other than SemCoobrigacao is sent as "02".
                     if (pCessao.TipoDeCessao == TiposBack.TipoCessao.SemCoobrigacao)
@@ -173,8 +173,8 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
                 _XMLRemessa.Pagamentos.PagamentoCessao.Conta = fidcobj.Conta.Substring(0, fidcobj.Conta.Length - 1);
                 _XMLRemessa.Pagamentos.PagamentoCessao.dvConta = fidcobj.Conta.Substring(fidcobj.Conta.Length - 1);
             }
-            _XMLRemessa.Pagamentos.PagamentoCessao.CPFCNPJ = bank.CNPJ;
-            _XMLRemessa.Pagamentos.PagamentoCessao.NomeTitular = bank.NomeBanco;
+            _XMLRemessa.Pagamentos.PagamentoCessao.CPFCNPJ = banco.CNPJ;
+            _XMLRemessa.Pagamentos.PagamentoCessao.NomeTitular = banco.NomeBanco;
             _XMLRemessa.Pagamentos.PagamentoCessao.ValorTransacao = valorRemessa;
 
             //Gerando XML da Remessa
@@ -287,7 +287,7 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
             // the outcome is all-or-nothing per remittance.
             foreach (DataRow linha in ds.Tables[0].Rows)
             {
-                bov.IncluirOperacaoCessaoVortX(pServico.IDServico, Convert.ToString(linha["CONRCESS"]), Convert.ToString(linha["CONROPER"]), Convert.ToInt32(linha["CONRSEQ"]), status, idunico, mensagem);
+                boCessaoVortX.IncluirOperacaoCessaoVortX(pServico.IDServico, Convert.ToString(linha["CONRCESS"]), Convert.ToString(linha["CONROPER"]), Convert.ToInt32(linha["CONRSEQ"]), status, idunico, mensagem);
             }
         }
 
@@ -301,27 +301,27 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
             //monta o nome do arquivo .ZIP
             string nomeArqZIP = "VortX_" + Convert.ToString(pNumeroProposta) + ".zip";
 
-            string path = ConfigurationManager.AppSettings["DiretorioGED"];
-            if (string.IsNullOrWhiteSpace(path))
+            string diretorioBase = ConfigurationManager.AppSettings["DiretorioGED"];
+            if (string.IsNullOrWhiteSpace(diretorioBase))
             {
                 throw new Exception("Diretório ZIP não configurado! Favor acionar o administrador do sistema!");
             }
 
-            string outpath2 = Path.Combine(path, @"ZIP");
-            if (!Directory.Exists(outpath2))
+            string diretorioZip = Path.Combine(diretorioBase, @"ZIP");
+            if (!Directory.Exists(diretorioZip))
             {
-                Directory.CreateDirectory(outpath2);
+                Directory.CreateDirectory(diretorioZip);
             }
             // Any zip left from an earlier run is deleted first, because ZipArchiveMode.Create
             // fails on an existing file.
-            string outpath = outpath2 + @"/" + nomeArqZIP;
-            if (File.Exists(outpath))
+            string arquivoZip = diretorioZip + @"/" + nomeArqZIP;
+            if (File.Exists(arquivoZip))
             {
-                File.Delete(outpath);
+                File.Delete(arquivoZip);
             }
 
-            string fileName2 = Path.Combine(path, Convert.ToString(pNumeroProposta));
-            if (Directory.Exists(fileName2))
+            string diretorioProposta = Path.Combine(diretorioBase, Convert.ToString(pNumeroProposta));
+            if (Directory.Exists(diretorioProposta))
             {
                 PropostaDocumentos documentos = new BoProposta().ConsultarDocumentosProposta(pNumeroProposta, TiposCartao.TipoDocumento.VortXDocumentos);
                 if (documentos != null && documentos.Count > 0)
@@ -334,13 +334,13 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
                             // Only the last matching document is written into the zip.
                             if (j + 1 == lastros.Count())
                             {
-                                using (ZipArchive zip = ZipFile.Open(outpath, ZipArchiveMode.Create))
+                                using (ZipArchive zip = ZipFile.Open(arquivoZip, ZipArchiveMode.Create))
                                 {
-                                    zip.CreateEntryFromFile(Path.Combine(fileName2, lastros.ElementAt(j).NomeArquivo), lastros.ElementAt(j).NomeArquivo, CompressionLevel.Optimal);
+                                    zip.CreateEntryFromFile(Path.Combine(diretorioProposta, lastros.ElementAt(j).NomeArquivo), lastros.ElementAt(j).NomeArquivo, CompressionLevel.Optimal);
                                 }
                             }
                         }
-                        return Convert.ToBase64String(File.ReadAllBytes(outpath));                        
+                        return Convert.ToBase64String(File.ReadAllBytes(arquivoZip));                        
                     }
                     return string.Empty;
                 }

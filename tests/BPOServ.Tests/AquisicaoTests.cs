@@ -63,15 +63,15 @@ namespace TELVOVIO.BPOServ.Tests
             }
             DataTable dtClientes = _ambiente.Consultar("SELECT CLCODCLI, CLNOMECLI, CLTPFJ, CLMATRICULA, CLSEXO, CLLOGIN FROM CLIENTE WHERE CLCPF = '222.222.222-22'");
             Assert.Single(dtClientes.Rows);
-            long intNovo = (long)dtClientes.Rows[0]["CLCODCLI"];
-            Assert.Equal(new object[] { intNovo, "Maria", "F", "M2", 2L, "teste" }, dtClientes.Rows[0].ItemArray);
+            long lngCodigoCliente = (long)dtClientes.Rows[0]["CLCODCLI"];
+            Assert.Equal(new object[] { lngCodigoCliente, "Maria", "F", "M2", 2L, "teste" }, dtClientes.Rows[0].ItemArray);
             Assert.Equal(2L, _ambiente.Consultar("SELECT COUNT(*) FROM CLIENTE").Rows[0][0]);
-            Assert.Equal("Rua A||Rua A", _ambiente.Consultar("SELECT group_concat(CEEND, '|') FROM (SELECT CEEND FROM CLIENTE_ENDERECO WHERE CLCODCLI = @p0 ORDER BY CETPEND)", intNovo).Rows[0][0]);
-            Assert.Equal(3L, _ambiente.Consultar("SELECT COUNT(*) FROM CLIENTE_TELEFONE WHERE CLCODCLI = @p0", intNovo).Rows[0][0]);
+            Assert.Equal("Rua A||Rua A", _ambiente.Consultar("SELECT group_concat(CEEND, '|') FROM (SELECT CEEND FROM CLIENTE_ENDERECO WHERE CLCODCLI = @p0 ORDER BY CETPEND)", lngCodigoCliente).Rows[0][0]);
+            Assert.Equal(3L, _ambiente.Consultar("SELECT COUNT(*) FROM CLIENTE_TELEFONE WHERE CLCODCLI = @p0", lngCodigoCliente).Rows[0][0]);
 
             DataTable dtOperacoes = _ambiente.Consultar("SELECT OPNROPER, OPCODCLI, OPTPOPBKO, OPCODBANCO, OPCODMATRIZ, OPCODPROMOT, OPCODGER, OPCODOPER, OPCODLOJA, OPCODMODAL, " +
                 "OPCODUSU, OPVLRFIN, OPVLRPARC, OPVLRBRUTO, OPVLRSOL, OPCOEF, OPDTUVCTO, OPTXCLAM FROM OPERACAO ORDER BY OPNROPER");
-            Assert.Equal(new object[] { "A1", intNovo, 2L, 33L, 100L, 1L, 2L, 3L, 4L, 7L, 9L, 1000d, 633.81, 1267.62, 950d, 0.633809524, "2026-05-02 00:00:00", 10d },
+            Assert.Equal(new object[] { "A1", lngCodigoCliente, 2L, 33L, 100L, 1L, 2L, 3L, 4L, 7L, 9L, 1000d, 633.81, 1267.62, 950d, 0.633809524, "2026-05-02 00:00:00", 10d },
                 dtOperacoes.Rows[0].ItemArray);
             Assert.Equal(50L, dtOperacoes.Rows[1]["OPCODCLI"]);
             Assert.Equal(new object[] { "Maria", 950d }, _ambiente.Consultar("SELECT OBNOME, OBVALOR FROM OPERACAO_BENEFICIARIO WHERE OPNROPER = 'A1'").Rows[0].ItemArray);

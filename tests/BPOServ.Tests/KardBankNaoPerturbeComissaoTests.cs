@@ -33,7 +33,7 @@ namespace TELVOVIO.BPOServ.Tests
         #region KardBank
 
         /// <summary>Sobe o stand-in com as autorizações ("id;status;erro" por linha) e enfileira a consulta.</summary>
-        private int PrepararConsulta(string pAutorizacoes, string pSenhaServidor, params object[] vPropostas)
+        private int PrepararConsulta(string pAutorizacoes, string pSenhaServidor, params object[] pPropostas)
         {
             string strArquivo = Path.Combine(_ambiente.Diretorio, "autorizacoes.txt");
             File.WriteAllText(strArquivo, pAutorizacoes);
@@ -46,10 +46,10 @@ namespace TELVOVIO.BPOServ.Tests
             _ambiente.Executar("INSERT INTO PARAMETRO_ROTINA VALUES (1, 'ESTEIRA_PROPOSTA', 'NRATIV_AUTAUXBR', '40')");
             _ambiente.Executar("INSERT INTO USUARIO (USCODUSU, USLOGIN) VALUES (7, 'teste')");
             // (número, back office, id externo, atividade)
-            for (int i = 0; i < vPropostas.Length; i += 4)
+            for (int i = 0; i < pPropostas.Length; i += 4)
             {
                 _ambiente.Executar("INSERT INTO PROPOSTA (PRNRPROP, PRCODBKO, PRIDEXT, PRCODATIV) VALUES (@p0, @p1, @p2, @p3)",
-                    vPropostas[i], vPropostas[i + 1], vPropostas[i + 2], vPropostas[i + 3]);
+                    pPropostas[i], pPropostas[i + 1], pPropostas[i + 2], pPropostas[i + 3]);
             }
             return _ambiente.IncluirServico(TiposBack.TipoServico.KDBRetornoConsultaAuxilioBrasil, pBackOffice: 1);
         }
