@@ -79,8 +79,10 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
 
             foreach (DataRow linha in ds.Tables[0].Rows)
             {
-                // Fund, seller bank and co-obligation data are taken from the first row only.
-                // Every row in the batch is assumed to share the same OPCODBANCO. If the dataset
+                // linhaNum never changes, so this block runs for every row: fund, seller bank and
+                // co-obligation data end up taken from the last row, and the fund and bank lookups
+                // repeat once per row. Every row in the batch is assumed to share the same
+                // OPCODBANCO. If the dataset
                 // is empty, fidcobj and banco stay null and the payment block below fails.
                 if (linhaNum == 0)
                 {
