@@ -35,7 +35,7 @@ namespace TELVOVIO.BPOServ
 
         #endregion
 
-        private void ProcessarArquivo(int pIDServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOfice, BPOBack.DML.Arquivo pArquivo)
+        private void ProcessarArquivo(int pIDServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOffice, BPOBack.DML.Arquivo pArquivo)
         {
             ArquivosProcessamento arquivoProcessamento = LANTAVIAArquivos.CriarObjetoArquivoProcessamento(pArquivo.TipoArquivo);
 
@@ -49,7 +49,7 @@ namespace TELVOVIO.BPOServ
                 // service itself ends without error.
                 try
                 {
-                    arquivoProcessamento.ProcessarArquivo(pIDServico, pChaveExterna, pChaveExterna2, pChaveExterna3, pChaveExterna4, pCodigoBackOfice, pArquivo);
+                    arquivoProcessamento.ProcessarArquivo(pIDServico, pChaveExterna, pChaveExterna2, pChaveExterna3, pChaveExterna4, pCodigoBackOffice, pArquivo);
                     boArquivos.FinalizarProcessamento(pArquivo.IdArquivo, BPOBack.DML.TiposBack.StatusProcessamento.Sucesso, "Processado com sucesso!");
                 }
                 catch (Exception ex)

@@ -16,9 +16,9 @@ namespace TELVOVIO.BPOServ
         /// Passes every argument through to the standard capture unchanged.
         /// </summary>
         public override void CapturarArquivo(int pNrProp, string pChaveExterna, string pChaveExterna2,
-                                             string pChaveExterna3, string pChaveExterna4, int pCodigoBackOfice, Arquivo pArquivo)
+                                             string pChaveExterna3, string pChaveExterna4, int pCodigoBackOffice, Arquivo pArquivo)
         {
-            base.CapturarArquivo(pNrProp, pChaveExterna, pChaveExterna2, pChaveExterna3, pChaveExterna4, pCodigoBackOfice, pArquivo);
+            base.CapturarArquivo(pNrProp, pChaveExterna, pChaveExterna2, pChaveExterna3, pChaveExterna4, pCodigoBackOffice, pArquivo);
         }
 
         #endregion

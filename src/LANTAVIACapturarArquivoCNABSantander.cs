@@ -8,11 +8,11 @@ namespace TELVOVIO.BPOServ
     /// </summary>
     class LANTAVIACapturarArquivoCNABSantander : LANTAVIAArquivoPadrao
     {
-        public override void CapturarArquivo(int pNrProp, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOfice, TELVOVIO.BPOBack.DML.Arquivo pArquivo)
+        public override void CapturarArquivo(int pNrProp, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOffice, TELVOVIO.BPOBack.DML.Arquivo pArquivo)
         {
             // Must be set before the base call, which reads it during capture.
             this.IgnorarPrimeiraLinha = false;
-            base.CapturarArquivo(pNrProp, pChaveExterna, pChaveExterna2, pChaveExterna3, pChaveExterna4, pCodigoBackOfice, pArquivo);
+            base.CapturarArquivo(pNrProp, pChaveExterna, pChaveExterna2, pChaveExterna3, pChaveExterna4, pCodigoBackOffice, pArquivo);
         }
     }
 }

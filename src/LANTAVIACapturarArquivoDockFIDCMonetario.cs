@@ -24,9 +24,9 @@ namespace TELVOVIO.BPOServ
         /// <param name="pChaveExterna2"></param>
         /// <param name="pChaveExterna3"></param>
         /// <param name="pChaveExterna4"></param>
-        /// <param name="pCodigoBackOfice"></param>
+        /// <param name="pCodigoBackOffice"></param>
         /// <param name="pArquivo"></param>
-        public override void CapturarArquivo(int pNrProp, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOfice, Arquivo pArquivo)
+        public override void CapturarArquivo(int pNrProp, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOffice, Arquivo pArquivo)
         {
             //Considera o diretório de origem para processar os arquivos, verifica se o diretório de destino existe, caso contrário cria
             string dirOrigem = ConfigurationManager.AppSettings["DiretorioProcessamentoArquivos"];
@@ -101,7 +101,7 @@ namespace TELVOVIO.BPOServ
                                         pChaveExterna2,
                                         pChaveExterna3,
                                         pChaveExterna4,
-                                        pCodigoBackOfice,
+                                        pCodigoBackOffice,
                                         pArquivo.UsuarioCaptura);
                 }
             }

@@ -15,7 +15,7 @@ namespace TELVOVIO.BPOServ
     /// </summary>
     internal class LANTAVIACapturarArquivoDockFIDCPortador : LANTAVIAArquivoPadrao
     {
-        public override void CapturarArquivo(int pNrProp, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOfice, Arquivo pArquivo)
+        public override void CapturarArquivo(int pNrProp, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOffice, Arquivo pArquivo)
         {
             //Considera o diretório de origem para processar os arquivos, verifica se o diretório de destino existe, caso contrário cria
             string dirOrigem = ConfigurationManager.AppSettings["DiretorioProcessamentoArquivos"];
@@ -90,7 +90,7 @@ namespace TELVOVIO.BPOServ
                                         pChaveExterna2,
                                         pChaveExterna3,
                                         pChaveExterna4,
-                                        pCodigoBackOfice,
+                                        pCodigoBackOffice,
                                         pArquivo.UsuarioCaptura);
                 }
             }

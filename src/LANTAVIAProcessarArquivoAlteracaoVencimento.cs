@@ -18,7 +18,7 @@ namespace TELVOVIO.BPOServ
         /// Reads stored lines "contract;instalment;new ISO date", then per contract re-dates open
         /// instalments from the given one onward and recalculates rates.
         /// </summary>
-        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOfice, Arquivo pArquivo)
+        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOffice, Arquivo pArquivo)
         {
             BoArquivos boArquivo = new BoArquivos();
             LinhasArquivo objLinhas = boArquivo.ConsultarDetalheArquivo(pArquivo.IdArquivo);

@@ -21,7 +21,7 @@ namespace TELVOVIO.BPOServ
         /// Grava as operações do arquivo como Pendentes no lote do arquivo e agenda a efetivação
         /// (AquisicaoEfetivarLancamentos, ChaveExterna = id do arquivo).
         /// </summary>
-        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOfice, Arquivo pArquivo)
+        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOffice, Arquivo pArquivo)
         {
             BoArquivos boArquivo = new BoArquivos();
             LinhasArquivo objLinhas = boArquivo.ConsultarDetalheArquivo(pArquivo.IdArquivo);
@@ -94,7 +94,7 @@ namespace TELVOVIO.BPOServ
                 boArquivo.FinalizarProcessamentoLinha(pArquivo.IdArquivo, objLinha.NrLinha, TiposBack.StatusProcessamento.Processado, "Operação incluída no lote!");
             }
 
-            new BoServicos().IncluirServico(TiposBack.TipoServico.AquisicaoEfetivarLancamentos, 0, DateTime.Now, pArquivo.IdArquivo.ToString(), string.Empty, string.Empty, string.Empty, pCodigoBackOfice, pArquivo.UsuarioCaptura);
+            new BoServicos().IncluirServico(TiposBack.TipoServico.AquisicaoEfetivarLancamentos, 0, DateTime.Now, pArquivo.IdArquivo.ToString(), string.Empty, string.Empty, string.Empty, pCodigoBackOffice, pArquivo.UsuarioCaptura);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace TELVOVIO.BPOServ
     /// </summary>
     class LANTAVIAProcessarArquivoBaixaParcela : ArquivosProcessamento
     {
-        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOfice, Arquivo pArquivo) 
+        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOffice, Arquivo pArquivo) 
         {
             BoArquivos bo = new BoArquivos();
             LinhasArquivo linhas = bo.ConsultarDetalheArquivo(pArquivo.IdArquivo);

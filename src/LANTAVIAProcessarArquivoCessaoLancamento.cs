@@ -17,7 +17,7 @@ namespace TELVOVIO.BPOServ
         /// Lança as parcelas do arquivo na cessão, datadas do dia do processamento, como um novo
         /// borderô, e agenda a geração do arquivo da cessão.
         /// </summary>
-        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOfice, Arquivo pArquivo)
+        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOffice, Arquivo pArquivo)
         {
             string strCodigoCessao = pChaveExterna2;
             DateTime dtProcessamento = DateTime.Now.Date;
@@ -29,7 +29,7 @@ namespace TELVOVIO.BPOServ
 
             new BoCessaoOperacao().LancarCessao(pArquivo.IdArquivo, strCodigoCessao, objParcelas);
 
-            new BoServicos().IncluirServico(TiposBack.TipoServico.GerarArqCessao, 0, DateTime.Now, strCodigoCessao, string.Empty, string.Empty, string.Empty, pCodigoBackOfice, pArquivo.UsuarioCaptura);
+            new BoServicos().IncluirServico(TiposBack.TipoServico.GerarArqCessao, 0, DateTime.Now, strCodigoCessao, string.Empty, string.Empty, string.Empty, pCodigoBackOffice, pArquivo.UsuarioCaptura);
         }
 
         /// <summary>

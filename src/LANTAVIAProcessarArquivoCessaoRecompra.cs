@@ -15,7 +15,7 @@ namespace TELVOVIO.BPOServ
         /// <summary>
         /// Marca as parcelas do arquivo como recompradas da cessão no dia do processamento.
         /// </summary>
-        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOfice, Arquivo pArquivo)
+        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOffice, Arquivo pArquivo)
         {
             DateTime dtRecompra = DateTime.Now.Date;
             CessaoParcelas objParcelas = LANTAVIAProcessarArquivoCessaoLancamento.LerParcelas(pArquivo, pChaveExterna2);

@@ -21,9 +21,9 @@ namespace TELVOVIO.BPOServ
         /// <param name="pChaveExterna2"></param>
         /// <param name="pChaveExterna3"></param>
         /// <param name="pChaveExterna4"></param>
-        /// <param name="pCodigoBackOfice"></param>
+        /// <param name="pCodigoBackOffice"></param>
         /// <param name="pArquivo"></param>
-        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOfice, Arquivo pArquivo)
+        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOffice, Arquivo pArquivo)
         {
             var boArquivos = new BoArquivos();
             var boDock = new BoDock();

@@ -17,7 +17,7 @@ namespace TELVOVIO.BPOServ
         /// how the detail lines after them are judged. Any line that fails layout, file type or
         /// remittance lookup stops the loop, and the method then throws.
         /// </summary>
-        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOfice, Arquivo pArquivo)
+        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOffice, Arquivo pArquivo)
         {
             #region Variaveis
 

@@ -10,7 +10,7 @@ namespace TELVOVIO.BPOServ
     /// </summary>
     class LANTAVIAProcessarEmpregadorConciliacao : ArquivosProcessamento
 	{
-        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOfice, Arquivo pArquivo)
+        public void ProcessarArquivo(int pIdServico, string pChaveExterna, string pChaveExterna2, string pChaveExterna3, string pChaveExterna4, int pCodigoBackOffice, Arquivo pArquivo)
         {
             BoConciliacao bo = new BoConciliacao();
 
