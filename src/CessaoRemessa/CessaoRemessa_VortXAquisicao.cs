@@ -82,8 +82,8 @@ namespace TELVOVIO.BPOServ.CessaoRemessa
                 // linhaNum never changes, so this block runs for every row: fund, seller bank and
                 // co-obligation data end up taken from the last row, and the fund and bank lookups
                 // repeat once per row. Every row in the batch is assumed to share the same
-                // OPCODBANCO. If the dataset
-                // is empty, fidcobj and banco stay null and the payment block below fails.
+                // OPCODBANCO. If the dataset is empty, fidcobj and banco stay null and the payment
+                // block below fails.
                 if (linhaNum == 0)
                 {
                     opCodBanco = Convert.ToInt32(linha["OPCODBANCO"]);
